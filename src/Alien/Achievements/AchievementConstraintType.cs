@@ -1,0 +1,7 @@
+using DaldeVel.Manager;
+
+namespace Alien.Achievements {
+	public enum AchievementConstraintType {
+		Stars, BeatWorld, Levels3Stars, Magneto
+	}
+}

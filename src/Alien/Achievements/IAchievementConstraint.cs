@@ -1,0 +1,8 @@
+using System.Collections;
+
+namespace Alien.Achievements {
+	public interface IAchievementConstraint {
+		bool Check(Hashtable data);
+		void Reset();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BH03RetryButtonBehaviour : MonoBehaviour
+{
+	void OnClick()
+	{
+		Application.LoadLevel("GenericLevel");
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BHPopupCreditsButtonBehavior : MonoBehaviour
+{
+    private void OnClick()
+    {
+        Application.LoadLevel("Credits");
+    }
+}

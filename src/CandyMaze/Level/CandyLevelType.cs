@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace CandyMaze.Level
+{
+    public enum CandyLevelType
+    {
+        NORMAL,
+        TIME_LIMIT,
+    }
+}

@@ -1,0 +1,9 @@
+namespace DaldeVel.IAP
+{
+    public class BHApple
+    {
+    	public BHApple ()
+    	{
+    	}
+    }
+}

@@ -1,0 +1,9 @@
+namespace DaldeVel.IAP
+{
+    public class BHGoogle
+    {
+    	public BHGoogle ()
+    	{
+    	}
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using DaldeVel.Util.PersistenceHandlers;
+
+namespace DaldeVel.Manager
+{
+	public enum DaldeVelUserType {
+		Guest, Facebook
+	}
+}

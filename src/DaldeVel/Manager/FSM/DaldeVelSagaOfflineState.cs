@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace DaldeVel.Manager.FSM
+{
+    public class DaldeVelSagaOfflineState : DaldeVelSagaBaseState
+    {
+        public DaldeVelSagaOfflineState()
+        {
+
+        }
+    }
+}

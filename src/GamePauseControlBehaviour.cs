@@ -1,0 +1,13 @@
+using UnityEngine;
+using DaldeVel.Manager;
+
+public class GamePauseControlBehaviour : MonoBehaviour 
+{
+	void OnEnable ()
+	{
+	}
+	
+	void OnDisable()
+	{
+	}
+}

@@ -1,0 +1,34 @@
+using DaldeVel.Manager;
+using UnityEngine;
+
+public class LikeButtonBehaviour : MonoBehaviour
+{
+
+    void Awake()
+    {
+        if(IsActive())
+        {
+            collider.enabled = true;
+        }
+        else
+        {
+            Destroy(this.gameObject);
+        }
+    }
+
+    void OnClick()
+    {
+        if(IsActive())
+        {
+            DaldeVelSagaManager.Singleton.AddLife(1);
+            DaldeVelRateManager.LikeFacebook();
+        }
+
+        Destroy(this.gameObject);
+    }
+
+    public bool IsActive()
+    {
+        return DaldeVelRateManager.ShouldShowLikePopup();
+    }
+}

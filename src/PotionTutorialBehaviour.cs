@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class PotionTutorialBehaviour : MonoBehaviour {
+
+
+	// Use this for initialization
+	void Start () {
+        LevelManager.GetInstance().UnlimitedPotions = true;
+	}
+	
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class TimeMachineTutorialBehaviour : MonoBehaviour {
+	void Start () {
+        LevelManager.GetInstance().UnlimitedTimeMachine = true;
+	}
+	
+}
