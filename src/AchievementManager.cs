@@ -3,6 +3,7 @@ using System;
 using System.Collections;
 
 using DaldeVel.Manager;
+using MOBA.JSONParser;
 
 public class AchievementManager {
 	

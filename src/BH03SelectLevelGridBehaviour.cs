@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using DaldeVel.Manager;
+using MOBA.JSONParser;
 using System.Collections;
 
 public class BH03SelectLevelGridBehaviour : MonoBehaviour {

@@ -83,7 +83,7 @@ public class BHAAPI
 
 	public void AddAPIManager()
 	{
-		BHAPIObject.AddComponent<BHAPIBehaviour>();
+		bhAPIBehaviour = BHAPIObject.AddComponent<BHAPIBehaviour>();
 	}
 
 	public Component AddComponent (Type type)
@@ -153,6 +153,7 @@ public class BHAAPI
 	
 	public void InitializeSocial()
 	{
+		DaldeVel.LanroLia.Singleton.Initialize(DaldeVel.Manager.DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.APP_ID"));
 	}
 
 	public void InitializeVungle()

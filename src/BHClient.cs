@@ -7,6 +7,7 @@ using UnityEngine;
 
 using DaldeVel.Manager;
 using DaldeVel.Manager.Data;
+using MOBA.JSONParser;
 
 public class BHClient : MonoBehaviour {
 	
@@ -261,7 +262,7 @@ public class BHClient : MonoBehaviour {
 		}
 		
 		var playerData = new Hashtable();
-		playerData["itemList"] = DaldeVel.JSONParser.MiniJsonExtensions.toJson(itemList);
+		playerData["itemList"] = MOBA.JSONParser.MiniJsonExtensions.toJson(itemList);
 		playerData["playerLevel"] = DaldeVelLoadSaveManager.Singleton.GetRPGLevel();
 		playerData["facebookEnable"] = false.ToString();
 		

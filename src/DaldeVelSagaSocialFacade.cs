@@ -7,6 +7,7 @@ using System.Text;
 using DaldeVel.Manager;
 using DaldeVel;
 using Prime31;
+using MOBA.JSONParser;
 
 public class DaldeVelSagaSocialFacade {
 	public static string[] READ_PERMISSIONS = {"user_games_activity", "friends_games_activity"};

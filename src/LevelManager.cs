@@ -373,7 +373,7 @@ public class LevelManager : MonoBehaviour
 
             if (snapShot.bombNumber > 0
                 || snapShot.hasSuperPowers
-                || LevelManager.GetInstance().GetTimeMachineUsesAvailable() > 0
+                || LevelManager.GetInstance().GetTimeMachineUsesAvailable() != 0
                 || LevelManager.GetInstance().UnlimitedBombs
                 || LevelManager.GetInstance().UnlimitedPotions
                 || LevelManager.GetInstance().UnlimitedTimeMachine)

@@ -18,7 +18,7 @@ public class LikeButtonBehaviour : MonoBehaviour
 
     void OnClick()
     {
-        if(IsActive())
+        if(!DaldeVelRateManager.Liked())
         {
             DaldeVelSagaManager.Singleton.AddLife(1);
             DaldeVelRateManager.LikeFacebook();

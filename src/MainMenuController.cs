@@ -9,6 +9,7 @@ public class MainMenuController : MonoBehaviour {
 
 	void Awake()
 	{
+		BHAAPI.Singleton.Initialize();
 		Initialize();
 	}
 

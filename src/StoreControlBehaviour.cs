@@ -91,6 +91,7 @@ public class StoreControlBehaviour : MonoBehaviour
 	/// The current index of the section being shown
 	/// </summary>
 	private int currentIndex;
+	private TutorialStoreBehaviour tutorial;
 	
 	//----------------------------------------------------------- Getters & Setters
 
@@ -205,6 +206,8 @@ public class StoreControlBehaviour : MonoBehaviour
 
 		selectedItem = null;
 
+		DaldeVelLoadSaveManager.Singleton.SetTempElement<bool>("tutorial.store.start", true);
+		tutorial = FindObjectOfType(typeof(TutorialStoreBehaviour)) as TutorialStoreBehaviour;
 		SetGroups();
 	}
 
@@ -338,6 +341,7 @@ public class StoreControlBehaviour : MonoBehaviour
 		foreach(StoreItemBehaviour item in ItemList)
 		{
 			NGUITools.Destroy(item.gameObject);
+			if(tutorial != null) tutorial.RemoveItem(item.gameObject);
 		}
 		ItemList.Clear();
 
@@ -382,6 +386,7 @@ public class StoreControlBehaviour : MonoBehaviour
 				storeItem.SetData(id);
 								
 				ItemList.Add(storeItem);
+				if(tutorial != null) tutorial.AddItem(item);
 				
 				grid.Reposition();
 
@@ -432,6 +437,7 @@ public class StoreControlBehaviour : MonoBehaviour
 			storeSectionButton.gameObject.name = "Component " + sectionIndex;
 
 			buttonTabRefList.Add(storeSectionButton);
+			if(tutorial != null) tutorial.AddSection(button);
 			sectionIndex++;
 		}
 

@@ -30,6 +30,7 @@ public class TileObject : MonoBehaviour {
 	
 	public enum MoveAllowResult {
 		NOT_ALLOWED = 0,
+		NOT_ALLOWED_DEFINITE = 0,
 		ALLOWED = 1,
 		ALLOWED_DEFINITE = 2
 	}

@@ -29,7 +29,7 @@ public class TimeMachineButtonBehaviour : MonoBehaviour {
 			timeMachineAmount = 99;
 		}
 		label.text = timeMachineAmount.ToString();
-		if(timeMachineAmount > 0 && LevelManager.GetInstance().IsSnapshotAvailable()) {
+		if(timeMachineAmount != 0 && LevelManager.GetInstance().IsSnapshotAvailable()) {
 			sprite.spriteName = "Game/HUD/Buttons/Time Machine/enable";
 			collider.enabled = true;
 		} else {
@@ -42,7 +42,7 @@ public class TimeMachineButtonBehaviour : MonoBehaviour {
 		int timeMachineAmount = LevelManager.GetInstance().GetTimeMachineUsesAvailable();
 		if(IsTutorial) {
 			LevelManager.GetInstance().LoadSnapshot();
-		} else if(timeMachineAmount > 0) {
+		} else if(timeMachineAmount != 0) {
 			LevelManager.GetInstance().LoadSnapshot();
 		}
 	}

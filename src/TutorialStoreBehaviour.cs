@@ -101,7 +101,7 @@ public class TutorialStoreBehaviour : MonoBehaviour {
 		//Hide the cursor.
 		CursorSprite.color = new Color(1, 1, 1, 0);
 
-		string tutorialKey = "tutorial.store";
+		string tutorialKey = SaveId;
 
 		bool saveExists = DaldeVelLoadSaveManager.Singleton.ContainsTemp("tutorial.store.start") 
 		&& DaldeVelLoadSaveManager.Singleton.GetTempElement<bool>("tutorial.store.start");
@@ -114,7 +114,7 @@ public class TutorialStoreBehaviour : MonoBehaviour {
 			} else {//Senao, executa o tutorial normalmente.
 			}
 
-			DaldeVelLoadSaveManager.Singleton.SetElement<bool>(tutorialKey, true, true);
+			DaldeVelLoadSaveManager.Singleton.SetElement<int>(tutorialKey, 1, true);
 		}else{
 			Destroy(this.gameObject);
 		}

@@ -22,10 +22,12 @@ namespace DaldeVel
 
         public void LogEvent(string log, bool isTimed = false, Dictionary<string, string> parameters = null)
         {
+            FlurryAnalytics.logEvent(log, parameters, isTimed);
         }
 
         public void EndEvent(string log, Dictionary<string, string> parameters = null)
         {
+            FlurryAnalytics.endTimedEvent(log, parameters);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Text;
 using Prime31;
@@ -32,20 +33,21 @@ namespace DaldeVel {
 		public void Initialize (string appId)
 		{
 			Prime31.Json.useSimpleJson = true;
+			this.appId = appId;
 		}
 
 
 		public bool isSessionValid ()
 		{
 			Prime31.Json.useSimpleJson = true;
-			return false;
+			return Facebook.instance.accessToken != null;
 		}
 
 
 		public string getAccessToken ()
 		{
 			Prime31.Json.useSimpleJson = true;
-			return string.Empty;
+			return Facebook.instance.accessToken;
 		}
 
 	#endregion
@@ -76,6 +78,7 @@ namespace DaldeVel {
 
 		public void logout ()
 		{
+			Facebook.instance.logout();
 		}
 
 	#endregion
@@ -96,6 +99,7 @@ namespace DaldeVel {
 				{ "description", description},
 				{ "picture", picture}
 			};
+			Facebook.instance.showDialog("feed", options);
 		}
 		
 		
@@ -105,6 +109,7 @@ namespace DaldeVel {
 			if( isSessionValid() )
 			{
 				this.dialogAux(dialogCompleteEvent, dialogFailedEvent);
+				Facebook.instance.showDialog(dialogType, options);
 			}
 		}
 
@@ -177,12 +182,15 @@ namespace DaldeVel {
 		void loginAux (Action loginSucceededEvent, Action<string> loginFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
+			Facebook.instance.login(loginSucceededEvent, loginFailedEvent);
 		}
 
 
 		void dialogAux (Action<string> dialogCompletedEvent, Action<string> dialogFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
+			Facebook.instance.dialogCompletedWithUrlEvent = dialogCompletedEvent;
+			Facebook.instance.dialogFailedEvent = dialogFailedEvent;
 		}
 
 
@@ -190,16 +198,19 @@ namespace DaldeVel {
 		{
 			Prime31.Json.useSimpleJson = true;
 			UnityEngine.Debug.Log ("Authorize App");
+			Facebook.instance.reauthorize(permissions, success, fail);
 		}
 
 		public void ReauthorizePublishApp(string[] permissions, Action success, Action<string> fail)
 		{
 			Prime31.Json.useSimpleJson = true;
+			Facebook.instance.reauthorize(permissions, success, fail);
 		}
 
 		public void ReopenSessionWithActivePermission(string[] permissions, Action success, Action<string> fail)
 		{
 			Prime31.Json.useSimpleJson = true;
+			Facebook.instance.reauthorize(permissions, success, fail);
 		}
 
 
@@ -298,18 +309,22 @@ namespace DaldeVel {
 		public void GetPicture (string id, Action<string> success, Action<string> failure)
 		{
 			Json.useSimpleJson = true;
+			Facebook.instance.graphRequest (id + "/picture?redirect=false", delegate(string e, object o) {
+				if (e == null) success((o as Dictionary<string, object>).GetElement<string>("data.url"));
+				else failure(e);
+			});
 		}
 
 		public List<object> GetFacebookPermissions()
 		{
 			Json.useSimpleJson = true;
-			return new List<object>();
+			return Facebook.instance.getSessionPermissions();
 		}
 		
 		public bool HasPermissions(string[] requiredPermissions)
 		{
 			Json.useSimpleJson = true;
-			return true;
+			return Array.TrueForAll(requiredPermissions, GetFacebookPermissions().Contains);
 		}
 
 

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Text;
 using DaldeVel.Manager;
 using UnityEngine;
+using MOBA.JSONParser;
 using Util;
 
 namespace CandyMaze.Level

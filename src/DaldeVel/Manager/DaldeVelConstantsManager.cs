@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 using UnityEngine;
+using MOBA.JSONParser;
 
 namespace DaldeVel.Manager
 {

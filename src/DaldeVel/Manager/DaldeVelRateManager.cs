@@ -171,7 +171,7 @@ namespace DaldeVel.Manager
 				DaldeVelLoadSaveManager.Singleton.SetElement <  bool  > (key, false, true);
 			}
 			
-			return !DaldeVelLoadSaveManager.Singleton.GetElement < bool > ( key, true);
+			return DaldeVelLoadSaveManager.Singleton.GetElement < bool > ( key, true);
 		}
 		
 		public static void LikeFacebook ()

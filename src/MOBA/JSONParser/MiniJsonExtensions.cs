@@ -16,6 +16,11 @@ namespace MOBA.JSONParser
             return MiniJSON.jsonEncode( obj );
         }
 
+        public static string toJson( this ArrayList obj )
+        {
+            return MiniJSON.jsonEncode( obj );
+        }
+
 
         public static ArrayList arrayListFromJson( this string json )
         {

@@ -1,0 +1,6 @@
+/// <summary>
+/// An item shown by a store (IStoreControlBehaviour).
+/// </summary>
+public interface IStoreItem
+{
+}

@@ -1,0 +1,90 @@
+// Stand-in for NGUI 2's UIPanel, UIDraggablePanel, SpringPanel, UIAnchor and UICamera: panel positions and clip ranges, no rendering or touch input (the host sends the events).
+using UnityEngine;
+
+public class UIPanel : MonoBehaviour
+{
+	// Clip rectangle: x, y = centre, z, w = size.
+	[SerializeField] Vector4 mClipRange;
+
+	public Vector4 clipRange { get { return mClipRange; } set { mClipRange = value; } }
+}
+
+public class UIDraggablePanel : MonoBehaviour
+{
+	bool mHasStart;
+	Vector3 mStartPosition;
+	Vector4 mStartClip;
+
+	void Awake() { RememberStart(); }
+
+	void RememberStart()
+	{
+		if (mHasStart) return;
+		mHasStart = true;
+		mStartPosition = transform.localPosition;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel != null) mStartClip = panel.clipRange;
+	}
+
+	// Moves the panel's content, keeping the clipped area where it is on screen.
+	public void MoveRelative(Vector3 relative)
+	{
+		RememberStart();
+		transform.localPosition += relative;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel == null) return;
+		Vector4 cr = panel.clipRange;
+		cr.x -= relative.x;
+		cr.y -= relative.y;
+		panel.clipRange = cr;
+	}
+
+	// Brings the content back to where it started.
+	public void ResetPosition()
+	{
+		RememberStart();
+		transform.localPosition = mStartPosition;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel != null) panel.clipRange = mStartClip;
+	}
+}
+
+public class SpringPanel : MonoBehaviour
+{
+	public Vector3 target = Vector3.zero;
+	public float strength = 10f;
+
+	// Springs the panel on go towards pos.
+	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
+	{
+		SpringPanel sp = go.GetComponent<SpringPanel>();
+		if (sp == null) sp = go.AddComponent<SpringPanel>();
+		sp.target = pos;
+		sp.strength = strength;
+		sp.enabled = true;
+		return sp;
+	}
+
+	void Update()
+	{
+		Vector3 before = transform.localPosition;
+		Vector3 after = before + (target - before) * Mathf.Min(1f, strength * Time.deltaTime);
+		if ((target - after).magnitude < 0.01f) { after = target; enabled = false; }
+		transform.localPosition = after;
+		UIPanel panel = GetComponent<UIPanel>();
+		if (panel == null) return;
+		Vector4 cr = panel.clipRange;
+		cr.x -= after.x - before.x;
+		cr.y -= after.y - before.y;
+		panel.clipRange = cr;
+	}
+}
+
+public class UIAnchor : MonoBehaviour
+{
+	public Camera uiCamera;
+	// Offset relative to the screen size (not applied: there is no screen layout here).
+	public Vector2 relativeOffset = Vector2.zero;
+}
+
+public class UICamera : MonoBehaviour { }

@@ -1,0 +1,15 @@
+// Stand-in for NGUI 2's UIButtonMessage: on click, sends functionName (with the clicked object) to target, or to its own object.
+using UnityEngine;
+
+public class UIButtonMessage : MonoBehaviour
+{
+	public GameObject target;
+	public string functionName;
+
+	void OnClick()
+	{
+		if (string.IsNullOrEmpty(functionName)) return;
+		GameObject receiver = target != null ? target : gameObject;
+		receiver.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
+	}
+}
