@@ -209,7 +209,7 @@ namespace CandyMazeHost
             Kit.Add<PauseTitle>(Kit.Label(pause, "Title", "").gameObject);
             Kit.Add<GamePauseResumeButtonBehaviour>(Kit.Button(pause, "Resume", null, null)).popup = pause;
             Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(pause, "Map", null, null));
-            // FASTBUY: the store helper's FastBuy widget (FastBuyControllerBehaviour) goes here, under "Pause".
+            // FASTBUY (lead): StoreScene.AddFastBuy(pause); (the store helper's widget, under "Pause").
             pause.SetActive(false);
             Kit.Add<GameHUDPauseButtonBehaviour>(Kit.Button(panel, "PauseButton", null, null)).pause = pause;
             MenuScenes.PopupRoot(uiCamera).Gameplay = true;
@@ -272,11 +272,12 @@ namespace CandyMazeHost
         {
             GameObject ui = Kit.Node(null, "LooseUI");
             Kit.Add<Camera>(Kit.Node(ui, "Camera"));
+            Kit.Add<UICamera>(Kit.Node(ui, "Camera"));
             GameObject panel = Kit.Node(ui, "Camera/Anchor/Panel");
             Kit.Label(panel, "Title", "endgame.lose.title");
             Kit.Add<RetryButtonBehaviour>(Kit.Button(panel, "Retry", null, null));
             Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(panel, "Map", null, null));
-            // FASTBUY: the store helper's FastBuy widget (FastBuyControllerBehaviour) goes here, under "Panel".
+            // FASTBUY (lead): StoreScene.AddFastBuy(panel); (the store helper's widget, under "Panel").
             MenuScenes.PopupRoot(Kit.Node(ui, "Camera"));
         }
     }

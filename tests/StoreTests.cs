@@ -8,7 +8,7 @@ using Xunit;
 
 // The store as the game joins it: opened from a FastBuy widget (its "yes" when coins are short), the store scene and
 // its prefabs of the host, the game-server and billing stand-ins; in one process, frame by frame.
-public class StoreTests
+public class StoreTests : IDisposable
 {
 	const string Store = "Store/Camera/Anchor/Store/";
 	const string Grid = Store + "General/Panel/Grid/";
@@ -37,6 +37,11 @@ public class StoreTests
 		Save.ProfileSetCurrentUserName("Ann");
 		Application.LoadLevel("Shop");
 		Engine.Frames(2);
+	}
+
+	public void Dispose()
+	{
+		Engine.Log = Console.Out;
 	}
 
 	static void Click(string path)

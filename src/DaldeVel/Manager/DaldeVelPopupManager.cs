@@ -120,6 +120,7 @@ namespace DaldeVel.Manager
 		public void ShowAchievement(string id)
 		{
 			GameObject bar = new GameObject("AchievementBar");
+			UnityEngine.Object.DontDestroyOnLoad(bar);
 			bar.AddComponent<UIAnchor>();
 			GameObject label = new GameObject("Label");
 			label.transform.parent = bar.transform;
