@@ -209,7 +209,7 @@ namespace CandyMazeHost
             Kit.Add<PauseTitle>(Kit.Label(pause, "Title", "").gameObject);
             Kit.Add<GamePauseResumeButtonBehaviour>(Kit.Button(pause, "Resume", null, null)).popup = pause;
             Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(pause, "Map", null, null));
-            // FASTBUY (lead): StoreScene.AddFastBuy(pause); (the store helper's widget, under "Pause").
+            StoreScene.AddFastBuy(pause);
             pause.SetActive(false);
             Kit.Add<GameHUDPauseButtonBehaviour>(Kit.Button(panel, "PauseButton", null, null)).pause = pause;
             MenuScenes.PopupRoot(uiCamera).Gameplay = true;
@@ -277,7 +277,7 @@ namespace CandyMazeHost
             Kit.Label(panel, "Title", "endgame.lose.title");
             Kit.Add<RetryButtonBehaviour>(Kit.Button(panel, "Retry", null, null));
             Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(panel, "Map", null, null));
-            // FASTBUY (lead): StoreScene.AddFastBuy(panel); (the store helper's widget, under "Panel").
+            StoreScene.AddFastBuy(panel);
             MenuScenes.PopupRoot(Kit.Node(ui, "Camera"));
         }
     }

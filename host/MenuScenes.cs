@@ -42,6 +42,7 @@ namespace CandyMazeHost
             control.Popup = popup;
             control.AlertPopup = alertPopup;
             control.LifePopup = lifePopup;
+            control.PromotionalPopup = StoreScene.PromotionalPopup;
             return control;
         }
 
@@ -103,6 +104,7 @@ namespace CandyMazeHost
             At(Kit.Add<RateWorldButtonBehaviour>(Kit.Button(anchor, "RateButton", null, null)).gameObject, 400, 250);
             At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(anchor, "LoginFacebookButton", null, null)).gameObject, -400, -250);
             At(Kit.Add<InviteFacebookButtonBehaviour>(Kit.Button(anchor, "InviteFacebookButton", null, null)).gameObject, 400, -250);
+            At(StoreScene.AddPromotion(anchor), 0, 250);
 
             GameObject worlds = Kit.Node(anchor, "Worlds");
             Kit.Add<UIPanel>(worlds);
