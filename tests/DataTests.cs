@@ -16,6 +16,7 @@ public class DataTests
 		Engine.Reset();
 		StringWriter log = new StringWriter();
 		Engine.Log = log;
+		StoreScene.Register();
 		GameScenes.Register();
 		Engine.RegisterScene("Empty", () => { });
 		ArrayList worlds = DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds");

@@ -178,6 +178,7 @@ public class GameTests
 		}
 		Engine.Reset();
 		MenuScenes.Register();
+		StoreScene.Register();
 		GameScenes.Register();
 		DaldeVelLoadSaveManager.Singleton.SetCurrentWorld(world);
 		DaldeVelLoadSaveManager.Singleton.SetCurrentLevel(level);
