@@ -160,6 +160,7 @@ namespace CandyMazeHost
             // The HUD.
             GameObject ui = Kit.Node(null, "GameUI");
             ui.tag = "GameUI";
+            Kit.Add<StarInitTemp>(ui);
             GameObject uiCamera = Kit.Node(ui, "Camera");
             Kit.Add<Camera>(uiCamera);
             Kit.Add<UICamera>(uiCamera);

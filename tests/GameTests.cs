@@ -149,7 +149,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J21_FinishingShowsStarsPaysCoinsAndUnlocksTheNextLevel()
+	public void J21_J36_FinishingShowsStarsPaysCoinsUnlocksTheNextLevelAndLogsThePlay()
 	{
 		string output = Run(0, 0, Keys("RRRRDDDDLLLL") + "frames 40\nshow \"WinUI/Camera/Anchor/Stars/Content\"\nframes 150\nsave\n");
 		Assert.Contains("ok, scene Win", output);
@@ -158,6 +158,8 @@ public class GameTests
 		Assert.Contains("profile[Ada].worlds.world_0.level_0.stars = 3", output);
 		Assert.Contains("profile[Ada].worlds.world_0.level_1.unlocked = True", output);
 		Assert.Contains("profile[Ada].gold = 300", output);
+		Assert.Contains("Analytics event: LevelStart", output);
+		Assert.Contains("Analytics event: LevelComplete", output);
 	}
 
 	[Fact]

@@ -100,6 +100,7 @@ public class StoreTests : IDisposable
 		Buy(1, 3);
 		Buy(2, 0);
 		Assert.Equal(1000 - 200 - 100 - 250 - 150, Save.GetGold());
+		Assert.Equal(200 + 100 + 250 + 150, Save.GetElement<double>("app.currencySpent"));
 		Assert.Equal(4, C2FLoadSaveManager.GetConsumablePotionAmount());
 		Assert.Equal(5, C2FLoadSaveManager.GetConsumableBombAmount());
 		Assert.True(C2FLoadSaveManager.HasBombBag1());
