@@ -173,11 +173,6 @@ public class GameTests
 	// In-process: the Game scene of a level, from a fresh engine.
 	static LevelManager Level(int world, int level)
 	{
-		if (LevelManager.GetInstance() != null)
-		{
-			Object.Destroy(LevelManager.GetInstance().gameObject);
-			Engine.Frame();
-		}
 		Engine.Reset();
 		MenuScenes.Register();
 		StoreScene.Register();

@@ -282,6 +282,12 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// Dropped objects compare equal to null, as destroyed ones do (no OnDestroy: the old world is gone, not torn down).
+			foreach (GameObject go in objects)
+			{
+				foreach (Component c in go.components) c.destroyed = true;
+				go.destroyed = true;
+			}
 			objects.Clear();
 			behaviours.Clear();
 			prefabs.Clear();
