@@ -62,6 +62,13 @@ namespace CandyMazeHost
             return go;
         }
 
+        // Places go at x,y in its parent.
+        public static GameObject At(GameObject go, float x, float y)
+        {
+            go.transform.localPosition = new Vector3(x, y, 0);
+            return go;
+        }
+
         public static GameObject Prefab(GameObject go)
         {
             Engine.MakePrefab(go);

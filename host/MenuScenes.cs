@@ -46,12 +46,6 @@ namespace CandyMazeHost
             return control;
         }
 
-        static GameObject At(GameObject go, float x, float y)
-        {
-            go.transform.localPosition = new Vector3(x, y, 0);
-            return go;
-        }
-
         static void MainMenu()
         {
             GameObject anchor;
@@ -62,33 +56,33 @@ namespace CandyMazeHost
             Kit.Add<BH03MenuBehaviour>(panel);
             Kit.Node(panel, "Profile/First");
             Kit.Label(panel, "Profile/Second/Label", "");
-            At(Kit.Button(panel, "PlayButton", menu, "OnPlayClick"), 0, 0);
-            At(Kit.Node(panel, "PlayButton/OnFacebookLogin"), 0, -60);
-            At(Kit.Node(panel, "StoreButton"), 0, -120);
-            At(Kit.Node(panel, "StoreButton/OnFacebookLogin"), 0, -60);
-            At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(panel, "FacebookButton", null, null)).gameObject, 0, -240);
-            At(Kit.Button(panel, "ProfileButton", menu, "OnOpenProfileManagerClick"), -400, 250);
-            GameObject language = At(Kit.Button(panel, "Language", null, null), 400, 250);
+            Kit.At(Kit.Button(panel, "PlayButton", menu, "OnPlayClick"), 0, 0);
+            Kit.At(Kit.Node(panel, "PlayButton/OnFacebookLogin"), 0, -60);
+            Kit.At(Kit.Node(panel, "StoreButton"), 0, -120);
+            Kit.At(Kit.Node(panel, "StoreButton/OnFacebookLogin"), 0, -60);
+            Kit.At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(panel, "FacebookButton", null, null)).gameObject, 0, -240);
+            Kit.At(Kit.Button(panel, "ProfileButton", menu, "OnOpenProfileManagerClick"), -400, 250);
+            GameObject language = Kit.At(Kit.Button(panel, "Language", null, null), 400, 250);
             Kit.Add<UIPopupList>(language).textLabel = Kit.Label(language, "Label", "");
             Kit.Add<LanguageSelection>(language);
-            At(Kit.Add<RateButtonBehaviour>(Kit.Button(panel, "RateButton", null, null)).gameObject, -400, -250);
-            At(Kit.Add<LikeButtonBehaviour>(Kit.Button(panel, "LikeButton", null, null)).gameObject, -250, -250);
-            At(Kit.Add<BHPopupCreditsButtonBehavior>(Kit.Button(panel, "CreditsButton", null, null)).gameObject, 250, -250);
-            At(Kit.Add<QuitButton>(Kit.Button(panel, "QuitButton", null, null)).gameObject, 400, -250);
+            Kit.At(Kit.Add<RateButtonBehaviour>(Kit.Button(panel, "RateButton", null, null)).gameObject, -400, -250);
+            Kit.At(Kit.Add<LikeButtonBehaviour>(Kit.Button(panel, "LikeButton", null, null)).gameObject, -250, -250);
+            Kit.At(Kit.Add<BHPopupCreditsButtonBehavior>(Kit.Button(panel, "CreditsButton", null, null)).gameObject, 250, -250);
+            Kit.At(Kit.Add<QuitButton>(Kit.Button(panel, "QuitButton", null, null)).gameObject, 400, -250);
 
             GameObject create = Kit.Node(anchor, "ProfilePopups/Create Profile");
             Kit.Add<CreateProfilePopupController>(create).Target = menu;
             TextInput(create, "Input", null);
-            At(Kit.Button(create, "ConfirmButton", create, "OnConfirmationClick"), 0, -100);
-            At(Kit.Button(create, "CloseButton", create, "OnCloseClick"), 300, 150);
+            Kit.At(Kit.Button(create, "ConfirmButton", create, "OnConfirmationClick"), 0, -100);
+            Kit.At(Kit.Button(create, "CloseButton", create, "OnCloseClick"), 300, 150);
             create.SetActive(false);
 
             GameObject manager = Kit.Node(anchor, "ProfilePopups/Profile Manager");
             ProfileManagerPopupController profiles = Kit.Add<ProfileManagerPopupController>(manager);
             profiles.Target = menu;
             profiles.ProfilePrefab = profileSlot;
-            At(Kit.Node(manager, "Profiles"), 0, 375);
-            At(Kit.Button(manager, "CloseButton", manager, "OnCloseClick"), 300, 450);
+            Kit.At(Kit.Node(manager, "Profiles"), 0, 375);
+            Kit.At(Kit.Button(manager, "CloseButton", manager, "OnCloseClick"), 300, 450);
             manager.SetActive(false);
 
             PopupRoot(Kit.Node(menu, "Camera"));
@@ -100,11 +94,11 @@ namespace CandyMazeHost
             GameObject root = UiRoot("SelectWorld", out anchor);
             DragPanedPagedIndexerBehaviour indexer = Kit.Add<DragPanedPagedIndexerBehaviour>(Kit.Node(anchor, "Indexer"));
             Kit.Add<BH03TotalStarsWorld>(Kit.Label(anchor, "TotalStars", "").gameObject);
-            At(Kit.Add<SelectWorldBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 250);
-            At(Kit.Add<RateWorldButtonBehaviour>(Kit.Button(anchor, "RateButton", null, null)).gameObject, 400, 250);
-            At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(anchor, "LoginFacebookButton", null, null)).gameObject, -400, -250);
-            At(Kit.Add<InviteFacebookButtonBehaviour>(Kit.Button(anchor, "InviteFacebookButton", null, null)).gameObject, 400, -250);
-            At(StoreScene.AddPromotion(anchor), 0, 250);
+            Kit.At(Kit.Add<SelectWorldBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 250);
+            Kit.At(Kit.Add<RateWorldButtonBehaviour>(Kit.Button(anchor, "RateButton", null, null)).gameObject, 400, 250);
+            Kit.At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(anchor, "LoginFacebookButton", null, null)).gameObject, -400, -250);
+            Kit.At(Kit.Add<InviteFacebookButtonBehaviour>(Kit.Button(anchor, "InviteFacebookButton", null, null)).gameObject, 400, -250);
+            Kit.At(StoreScene.AddPromotion(anchor), 0, 250);
 
             GameObject worlds = Kit.Node(anchor, "Worlds");
             Kit.Add<UIPanel>(worlds);
@@ -120,14 +114,14 @@ namespace CandyMazeHost
             int count = DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds").Count;
             for (int w = 0; w < count; w++)
             {
-                GameObject element = At(Kit.Node(grid, "World " + (w + 1)), 700 * w, 0);
+                GameObject element = Kit.At(Kit.Node(grid, "World " + (w + 1)), 700 * w, 0);
                 SelectWorldWorldElementBehaviour behaviour = Kit.Add<SelectWorldWorldElementBehaviour>(element);
                 behaviour.Index = w;
                 behaviour.world = Kit.Sprite(element, "Sprite", "Select World/World " + (w + 1));
                 Kit.Label(element, "Title/Label", "");
                 Kit.Add<Animation>(Kit.Node(element, "Locked"));
                 Kit.Label(element, "Unlocked/Stars/Text", "");
-                Kit.Add<SelectWorldPlayButtonBehaviour>(At(Kit.Button(element, "Unlocked/PlayButton", null, null), 0, -150));
+                Kit.Add<SelectWorldPlayButtonBehaviour>(Kit.At(Kit.Button(element, "Unlocked/PlayButton", null, null), 0, -150));
                 Kit.Node(element, "Me");
             }
             PopupRoot(Kit.Node(root, "Camera"));
@@ -139,9 +133,9 @@ namespace CandyMazeHost
             GameObject root = UiRoot("SelectLevel", out anchor);
             Kit.Add<LastPlayedWorldSaveStateBehaviour>(root);
             DragPanedPagedIndexerBehaviour indexer = Kit.Add<DragPanedPagedIndexerBehaviour>(Kit.Node(anchor, "Indexer"));
-            Kit.Add<SelectLevelTitleLabelBehaviour>(At(Kit.Label(anchor, "Title", "").gameObject, 0, 280));
-            Kit.Add<SelectLevelProgressLabelBehaviour>(At(Kit.Label(anchor, "Progress", "").gameObject, 400, 280));
-            At(Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 280);
+            Kit.Add<SelectLevelTitleLabelBehaviour>(Kit.At(Kit.Label(anchor, "Title", "").gameObject, 0, 280));
+            Kit.Add<SelectLevelProgressLabelBehaviour>(Kit.At(Kit.Label(anchor, "Progress", "").gameObject, 400, 280));
+            Kit.At(Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 280);
 
             GameObject levels = Kit.Node(anchor, "Levels");
             Kit.Button(levels, "BlockButtons", null, null).collider.enabled = false;
@@ -174,7 +168,7 @@ namespace CandyMazeHost
         {
             GameObject anchor;
             UiRoot("Credits", out anchor);
-            At(Kit.Add<SelectWorldBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 250);
+            Kit.At(Kit.Add<SelectWorldBackButtonBehaviour>(Kit.Button(anchor, "BackButton", null, null)).gameObject, -400, 250);
         }
 
         // A text input; submitting it sends OnSubmit to receiver (or itself).
@@ -199,7 +193,7 @@ namespace CandyMazeHost
             Kit.Sprite(go, "Text/Base", "Popup/TextBase");
             for (int i = 1; i <= 2; i++)
             {
-                GameObject button = At(Kit.Button(go, "Button" + i, null, null), i == 1 ? -150 : 150, 0);
+                GameObject button = Kit.At(Kit.Button(go, "Button" + i, null, null), i == 1 ? -150 : 150, 0);
                 Kit.Add<PopupClickDelegateBehaviour>(button);
                 Kit.Label(button, "Label", "");
                 Kit.Sprite(button, "Background", "Popup/Button").transform.localScale = new Vector3(200, 80, 1);
@@ -237,7 +231,7 @@ namespace CandyMazeHost
             Kit.Sprite(profileSlot, "Icon/Sprite", "");
             TextInput(profileSlot, "Input", profileSlot);
             Kit.Sprite(profileSlot, "Input/Background", "Profile/Input");
-            At(Kit.Button(profileSlot, "Trash", profileSlot, "OnTrashClick"), 250, 0);
+            Kit.At(Kit.Button(profileSlot, "Trash", profileSlot, "OnTrashClick"), 250, 0);
             Kit.Prefab(profileSlot);
 
             GameObject button = Kit.Node(null, "Level");
@@ -249,7 +243,7 @@ namespace CandyMazeHost
             Kit.Label(unlocked, "Label", "");
             for (int i = 0; i < 3; i++)
             {
-                GameObject star = At(Kit.Node(unlocked, "Stars/Star" + (i + 1)), 30 * i - 30, -40);
+                GameObject star = Kit.At(Kit.Node(unlocked, "Stars/Star" + (i + 1)), 30 * i - 30, -40);
                 Kit.Sprite(star, "Empty", "Select Level/Star/Empty");
                 Kit.Sprite(star, "Filled", "Select Level/Star/Filled");
             }

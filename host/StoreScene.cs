@@ -17,12 +17,6 @@ namespace CandyMazeHost
             Engine.RegisterScene("Store", BuildStore);
         }
 
-        static GameObject At(GameObject go, float x, float y)
-        {
-            go.transform.localPosition = new Vector3(x, y, 0);
-            return go;
-        }
-
         // A FastBuy widget under parent: the player's coins, a random store item and its buy button.
         public static GameObject AddFastBuy(GameObject parent)
         {
@@ -58,7 +52,7 @@ namespace CandyMazeHost
             item = Kit.Button(null, "Item", null, null);
             Kit.Add<StoreItemBehaviour>(item);
             item.GetComponent<BoxCollider>().size = new Vector3(600, 120, 1);
-            GameObject buy = At(Kit.Button(item, "BuyButton", null, null), 200, 0);
+            GameObject buy = Kit.At(Kit.Button(item, "BuyButton", null, null), 200, 0);
             Kit.Add<BuyButtonBehaviour>(buy);
             Kit.Add<StoreItemActionBehaviour>(buy);
             Kit.Label(buy, "Button/Label", "");
@@ -105,7 +99,7 @@ namespace CandyMazeHost
             // The store first: its Awake sets the tutorial's flag and registers the tabs before the tutorial wakes.
             GameObject storeObject = Kit.Node(anchor, "Store");
             StoreControlBehaviour store = Kit.Add<StoreControlBehaviour>(storeObject);
-            GameObject sections = At(Kit.Node(storeObject, "Sections"), 0, 250);
+            GameObject sections = Kit.At(Kit.Node(storeObject, "Sections"), 0, 250);
             Kit.Add<UIGrid>(sections);
             Kit.Add<AlignStoreButtonsBehaviour>(sections).Width = 800;
             GameObject general = Kit.Node(storeObject, "General");
@@ -119,10 +113,10 @@ namespace CandyMazeHost
             store.ItemPrefab = item;
             store.IAPIndex = 3;
 
-            GameObject freeCoins = At(Kit.Button(anchor, "FreeCoins", null, null), 350, -280);
+            GameObject freeCoins = Kit.At(Kit.Button(anchor, "FreeCoins", null, null), 350, -280);
             Kit.Add<StoreFreeCoinsButtonBehaviour>(freeCoins);
             Kit.Label(freeCoins, "Label", "Free coins");
-            GameObject back = At(Kit.Button(anchor, "Back", null, null), -400, 280);
+            GameObject back = Kit.At(Kit.Button(anchor, "Back", null, null), -400, 280);
             SceneBackControlBehaviour backControl = Kit.Add<SceneBackControlBehaviour>(back);
             Kit.Label(back, "Label", "Back");
             Kit.Add<StoreBannerAdsControlBehaviour>(Kit.Node(anchor, "Banner"));
