@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using DaldeVel.Manager;
@@ -33,15 +32,11 @@ public class BHIAP
 	public void InitializeItems()
 	{
 		List<string> products = new List<string>();
-		foreach (Hashtable group in DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("store", "groups"))
+		foreach (DaldeVelStoreItem item in DaldeVelStoreManager.Singleton.SectionItems)
 		{
-			foreach (string id in group.GetElement<ArrayList>("items"))
+			if (item.Currency.Equals("iap"))
 			{
-				DaldeVelStoreItem item = DaldeVelStoreManager.Singleton.GetItemLocalData(id);
-				if (item.Currency.Equals("iap"))
-				{
-					products.Add(item.StoreID);
-				}
+				products.Add(item.StoreID);
 			}
 		}
 		Billing.RequestProducts(products.ToArray());

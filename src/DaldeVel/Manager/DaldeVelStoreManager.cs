@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using UnityEngine;
 using DaldeVel.Manager.Data;
@@ -57,18 +58,31 @@ namespace DaldeVel.Manager
 		{
 			get
 			{
+				foreach (DaldeVelStoreItem item in SectionItems)
+				{
+					if (item.Sale.IsActive)
+					{
+						return item;
+					}
+				}
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// The items of the store's sections, in their order, with the catalogue's data.
+		/// </summary>
+		public IEnumerable<DaldeVelStoreItem> SectionItems
+		{
+			get
+			{
 				foreach (Hashtable group in DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("store", "groups"))
 				{
 					foreach (string id in group.GetElement<ArrayList>("items"))
 					{
-						DaldeVelStoreItem item = GetItemLocalData(id);
-						if (item.Sale.IsActive)
-						{
-							return item;
-						}
+						yield return GetItemLocalData(id);
 					}
 				}
-				return null;
 			}
 		}
 		#endregion
