@@ -36,13 +36,11 @@ namespace DaldeVel.Manager
 			get { return music.clip; }
 		}
 
-		private bool mute;
 		public bool Mute
 		{
-			get { return mute; }
+			get { return music.mute; }
 			set
 			{
-				mute = value;
 				music.mute = value;
 				sound.mute = value;
 			}
