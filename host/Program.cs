@@ -112,8 +112,7 @@ namespace CandyMazeHost
                     return;
                 case "save":
                     foreach (string k in PlayerPrefs.AllKeys.OrderBy(k => k))
-                        Console.WriteLine("  " + k + " = " + (PlayerPrefs.GetString(k, null) ?? (PlayerPrefs.GetInt(k, int.MinValue) != int.MinValue
-                            ? PlayerPrefs.GetInt(k).ToString() : Num(PlayerPrefs.GetFloat(k)))));
+                        Console.WriteLine("  " + k + " = " + PlayerPrefs.GetString(k));
                     return;
                 default:
                     Console.WriteLine("unknown command " + words[0]);

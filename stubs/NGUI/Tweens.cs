@@ -4,8 +4,6 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public float duration = 1f;
-	public GameObject eventReceiver;
-	public string callWhenFinished;
 
 	float mFactor = 0f;
 
@@ -16,8 +14,6 @@ public abstract class UITweener : MonoBehaviour
 		mFactor = 1f;
 		Sample(1f);
 		enabled = false;
-		if (eventReceiver != null && !string.IsNullOrEmpty(callWhenFinished))
-			eventReceiver.SendMessage(callWhenFinished, this, SendMessageOptions.DontRequireReceiver);
 	}
 
 	protected abstract void Sample(float factor);
@@ -28,8 +24,6 @@ public abstract class UITweener : MonoBehaviour
 		if (comp == null) comp = go.AddComponent<T>();
 		comp.duration = duration;
 		comp.mFactor = 0f;
-		comp.eventReceiver = null;
-		comp.callWhenFinished = null;
 		comp.enabled = true;
 		return comp;
 	}

@@ -4,14 +4,10 @@ using UnityEngine;
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
 	public int maxPerLine = 0;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 	public bool repositionNow = false;
-	public bool sorted = false;
 	public bool hideInactive = true;
 
 	bool mStarted = false;
@@ -33,15 +29,12 @@ public class UIGrid : MonoBehaviour
 			Transform t = myTrans.GetChild(i);
 			if (t != null && (!hideInactive || t.gameObject.active)) list.Add(t);
 		}
-		if (sorted) list.Sort((a, b) => string.Compare(a.name, b.name));
 
 		int x = 0, y = 0;
 		foreach (Transform t in list)
 		{
 			float depth = t.localPosition.z;
-			t.localPosition = (arrangement == Arrangement.Horizontal) ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
+			t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, depth);
 			if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
 		}
 	}

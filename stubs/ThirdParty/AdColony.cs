@@ -13,9 +13,6 @@ public static class AdColony
 
 	// Set by a test to pretend that the network has a video to show.
 	public static bool VideoAvailable = false;
-	// The reward a V4VC video gives (the zone's settings on the AdColony dashboard).
-	public static string V4VCName = "";
-	public static int V4VCAmount = 0;
 
 	static string[] mZones = new string[0];
 
@@ -30,9 +27,9 @@ public static class AdColony
 	public static bool IsV4VCAvailable(string zone_id = null) { return VideoAvailable; }
 
 	public static int GetV4VCAmount() { return GetV4VCAmount(DefaultZone()); }
-	public static int GetV4VCAmount(string zone_id) { return IsV4VCAvailable(zone_id) ? V4VCAmount : 0; }
+	public static int GetV4VCAmount(string zone_id) { return 0; }
 	public static string GetV4VCName() { return GetV4VCName(DefaultZone()); }
-	public static string GetV4VCName(string zone_id) { return IsV4VCAvailable(zone_id) ? V4VCName : ""; }
+	public static string GetV4VCName(string zone_id) { return ""; }
 
 	public static bool ShowVideoAd() { return ShowVideoAd(DefaultZone()); }
 	public static bool ShowVideoAd(string zone_id) { return Play(zone_id, false); }

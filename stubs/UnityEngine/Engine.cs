@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-		internal static readonly Dictionary<string, Object> prefabs = new Dictionary<string, Object>();
 		internal static int hold;
 		static readonly Dictionary<string, Action> s_Scenes = new Dictionary<string, Action>();
 		static readonly List<Object> s_Destroy = new List<Object>();
@@ -22,8 +21,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
 		public static void RegisterScene(string name, Action build) { s_Scenes[name] = build; }
-
-		public static void RegisterPrefab(string resourcePath, Object asset) { prefabs[resourcePath] = asset; }
 
 		public static void MakePrefab(GameObject go)
 		{
@@ -290,7 +287,6 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			behaviours.Clear();
-			prefabs.Clear();
 			s_Scenes.Clear();
 			s_Destroy.Clear();
 			s_Loads.Clear();

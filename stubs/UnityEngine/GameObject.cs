@@ -125,9 +125,7 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, false, null, options, false); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, true, value, options, false); }
 		public void BroadcastMessage(string methodName) { Engine.Send(this, methodName, false, null, SendMessageOptions.RequireReceiver, true); }
-		public void BroadcastMessage(string methodName, object value) { Engine.Send(this, methodName, true, value, SendMessageOptions.RequireReceiver, true); }
 		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Send(this, methodName, false, null, options, true); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { Engine.Send(this, methodName, true, value, options, true); }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

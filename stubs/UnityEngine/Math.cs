@@ -175,7 +175,6 @@ namespace UnityEngine
 		internal static void Reset() { s_Rng = new System.Random(0); }
 
 		public static int Range(int min, int max) { return max <= min ? min : s_Rng.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)s_Rng.NextDouble() * (max - min); }
 		public static float value { get { return (float)s_Rng.NextDouble(); } }
 	}
 }

@@ -31,25 +31,20 @@ namespace UnityEngine
 			}
 		}
 
-		// File format: {"ints": {key: n}, "floats": {key: x}, "strings": {key: "s"}}.
+		// File format: {"strings": {key: "s"}}.
 		static void Read(string json)
 		{
 			if (json.Trim().Length == 0) return;
 			foreach (JsonProperty section in JsonDocument.Parse(json).RootElement.EnumerateObject())
-				foreach (JsonProperty p in section.Value.EnumerateObject())
-				{
-					if (section.Name == "ints") s_Data[p.Name] = p.Value.GetInt32();
-					else if (section.Name == "floats") s_Data[p.Name] = p.Value.GetSingle();
-					else s_Data[p.Name] = p.Value.GetString();
-				}
+				foreach (JsonProperty p in section.Value.EnumerateObject()) s_Data[p.Name] = p.Value.GetString();
 		}
 
 		public static void Save()
 		{
 			if (s_FilePath == null) return;
 			var file = new SortedDictionary<string, SortedDictionary<string, object>>();
-			foreach (string section in new[] { "ints", "floats", "strings" }) file[section] = new SortedDictionary<string, object>(System.StringComparer.Ordinal);
-			foreach (var p in s_Data) file[p.Value is int ? "ints" : p.Value is float ? "floats" : "strings"][p.Key] = p.Value;
+			file["strings"] = new SortedDictionary<string, object>(System.StringComparer.Ordinal);
+			foreach (var p in s_Data) file["strings"][p.Key] = p.Value;
 			File.WriteAllText(s_FilePath, JsonSerializer.Serialize(file, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 
@@ -59,14 +54,8 @@ namespace UnityEngine
 		public static void DeleteKey(string key) { s_Data.Remove(key); }
 		public static void DeleteAll() { s_Data.Clear(); }
 
-		public static void SetInt(string key, int value) { s_Data[key] = value; }
-		public static void SetFloat(string key, float value) { s_Data[key] = value; }
 		public static void SetString(string key, string value) { s_Data[key] = value; }
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return s_Data.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { return s_Data.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return s_Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
 	}

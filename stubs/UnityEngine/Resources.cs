@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Resources and TextAsset: prefabs registered by the host, else text files under <app dir>/Resources.
+// Stand-in for the Unity engine's Resources and TextAsset: text files under <app dir>/Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -23,7 +23,6 @@ namespace UnityEngine
 
 		public static Object Load(string path, Type systemTypeInstance)
 		{
-			if (Engine.prefabs.TryGetValue(path, out Object asset) && systemTypeInstance.IsInstanceOfType(asset)) return asset;
 			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return null;
 			int slash = path.LastIndexOf('/');
 			string dir = Dir(slash < 0 ? "" : path.Substring(0, slash));
