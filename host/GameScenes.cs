@@ -213,6 +213,7 @@ namespace CandyMazeHost
             StoreScene.AddFastBuy(pause);
             pause.SetActive(false);
             Kit.Add<GameHUDPauseButtonBehaviour>(Kit.Button(panel, "PauseButton", null, null)).pause = pause;
+            StoreScene.AddBanner(panel);
             MenuScenes.PopupRoot(uiCamera).Gameplay = true;
 
             // The time-limit start popup: shown on TIME_LIMIT levels, its button closes it and starts play.
@@ -279,6 +280,7 @@ namespace CandyMazeHost
             Kit.Add<RetryButtonBehaviour>(Kit.Button(panel, "Retry", null, null));
             Kit.Add<SelectLevelBackButtonBehaviour>(Kit.Button(panel, "Map", null, null));
             StoreScene.AddFastBuy(panel);
+            StoreScene.AddBanner(panel);
             MenuScenes.PopupRoot(Kit.Node(ui, "Camera"));
         }
     }

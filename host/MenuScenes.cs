@@ -24,13 +24,14 @@ namespace CandyMazeHost
             Engine.RegisterScene("Credits", Credits);
         }
 
-        // A root with the UI camera every scene draws with (tagged MainCamera, found by the popups).
+        // A root with the UI camera every scene draws with and takes touches through (tagged MainCamera, found by the popups).
         static GameObject UiRoot(string name, out GameObject anchor)
         {
             GameObject root = Kit.Node(null, name);
             GameObject camera = Kit.Node(root, "Camera");
             camera.tag = "MainCamera";
             Kit.Add<Camera>(camera);
+            Kit.Add<UICamera>(camera);
             anchor = Kit.Node(camera, "Anchor");
             return root;
         }
@@ -99,6 +100,7 @@ namespace CandyMazeHost
             Kit.At(Kit.Add<GeneralLoginFacebookButtonBehaviour>(Kit.Button(anchor, "LoginFacebookButton", null, null)).gameObject, -400, -250);
             Kit.At(Kit.Add<InviteFacebookButtonBehaviour>(Kit.Button(anchor, "InviteFacebookButton", null, null)).gameObject, 400, -250);
             Kit.At(StoreScene.AddPromotion(anchor), 0, 250);
+            StoreScene.AddBanner(anchor);
 
             GameObject worlds = Kit.Node(anchor, "Worlds");
             Kit.Add<UIPanel>(worlds);

@@ -64,7 +64,8 @@ namespace CandyMazeHost
                 case "click":
                 case "drag":
                 case "type":
-                    string why = !go.activeInHierarchy ? "is not active" : go.collider == null ? "has no collider" : !go.collider.enabled ? "has its collider disabled" : null;
+                    string why = !go.activeInHierarchy ? "is not active" : go.collider == null ? "has no collider" : !go.collider.enabled ? "has its collider disabled"
+                        : NGUITools.FindInParents<UICamera>(go) != null && !NGUITools.FindInParents<UICamera>(go).enabled ? "is under a disabled UICamera" : null;
                     if (why != null)
                     {
                         Console.WriteLine("not " + (words[0] == "click" ? "clicked" : words[0] == "drag" ? "dragged" : "typed") + ": " + words[1] + " " + why);

@@ -1,5 +1,5 @@
 // The Store scene (loaded additively over the scene that opens it) and the store's prefabs: section tab, store item,
-// FastBuy widget and promotional popup/button, blank art (scenes.md 2.8, 2.10, 3.4, 3.8).
+// FastBuy widget, promotional popup/button and banner holder, blank art (scenes.md 2.8, 2.10, 3.4, 3.8).
 using UnityEngine;
 
 namespace CandyMazeHost
@@ -35,6 +35,12 @@ namespace CandyMazeHost
             Kit.Add<PromotionalControlBehaviour>(go);
             Kit.Label(Kit.Button(go, "Button", go, "OnPromotionalButtonClick"), "Label", "");
             return go;
+        }
+
+        // The banner holder (BannerAdsControlBehaviour) under parent: a blank placeholder kept while no banner is made.
+        public static void AddBanner(GameObject parent)
+        {
+            Kit.Add<BannerAdsControlBehaviour>(Kit.At(Kit.Sprite(parent, "Banner", "").gameObject, 0, -300));
         }
 
         static void BuildPrefabs()

@@ -145,6 +145,8 @@ public class BHAAPI
 	
 	public void InitializeFlurry()
 	{
+		// The analytics manager keeps the app lifetime from the start.
+		DaldeVelAnalyticsManager.Singleton.enabled = true;
 	}
 	
 	public void InitializePlaytomic()

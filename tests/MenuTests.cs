@@ -26,10 +26,11 @@ public class MenuTests
 	public void J1_StartShowsFirstPanelThenGreetsTheProfile()
 	{
 		string save = Path.GetTempFileName();
-		string first = HostRun.Run("show " + Menu + "Profile\"\nclick " + Menu + "PlayButton\"\nshow \"Menu/Camera/Anchor/ProfilePopups\"\n", save);
+		string first = HostRun.Run("show " + Menu + "Profile\"\nclick " + Menu + "PlayButton\"\nshow \"Menu/Camera/Anchor/ProfilePopups\"\nshow Analytics\n", save);
 		Assert.Contains("  First @", first);
 		Assert.DoesNotContain("Second", first);
 		Assert.Contains("  Create Profile @", first);
+		Assert.Contains("Analytics @", first);
 		HostRun.Run(NewAda, save);
 		Assert.Contains("Ada", HostRun.Run("show " + Menu + "Profile/Second/Label\"\n", save));
 	}

@@ -12,6 +12,7 @@ public class StoreTests : IDisposable
 {
 	const string Store = "Store/Camera/Anchor/Store/";
 	const string Grid = Store + "General/Panel/Grid/";
+	const string Sale = "SelectWorld/Camera/Popups/PromotionalPopup(Clone)/";
 	static DaldeVelLoadSaveManager Save { get { return DaldeVelLoadSaveManager.Singleton; } }
 	readonly StringWriter log = new StringWriter();
 
@@ -62,6 +63,16 @@ public class StoreTests : IDisposable
 		Click("Shop/Camera/Popups/AlertPopup(Clone)/Button2");
 	}
 
+	// On the world map: the sale button, its Buy with too few coins, "yes" on the alert.
+	static void OpenStoreFromSale()
+	{
+		Save.SetElement<int>("tutorial.store", 1, true);
+		Save.SetGold(0);
+		Click("SelectWorld/Camera/Anchor/Promotion/Button");
+		Click(Sale + "BuyButton");
+		Click("SelectWorld/Camera/Popups/AlertPopup(Clone)/Button2");
+	}
+
 	static void Buy(int section, int item)
 	{
 		if (Engine.Find(Store + "Sections/Component " + section).GetComponent<StoreTabDragButtonBehaviour>().StoreControl.CurrentIndex != section)
@@ -106,6 +117,7 @@ public class StoreTests : IDisposable
 		Assert.True(C2FLoadSaveManager.HasBombBag1());
 		Assert.Equal(1, Save.GetElement<int>("powerup.upgradable.timemachine", true));
 		Assert.Contains("GameServer: user", log.ToString());
+		Assert.Contains("Analytics event: Buy itemId=CONSUMABLE_POTION_2 price=200 currency=gold", log.ToString());
 		Assert.Null(AlertTitle());
 	}
 
@@ -124,8 +136,8 @@ public class StoreTests : IDisposable
 	[Fact]
 	public void J24_AnUpgradeAtItsLastLevelCantBeBoughtAgain()
 	{
-		Save.SetElement<int>("powerup.upgradable.timemachine", 3, true);
 		OpenStore(1000);
+		Save.SetElement<int>("powerup.upgradable.timemachine", 3, true);
 		Buy(2, 0);
 		Assert.Equal(1000, Save.GetGold());
 		Assert.Equal(3, Save.GetElement<int>("powerup.upgradable.timemachine", true));
@@ -173,18 +185,21 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J28_TheBannerKeepsItsPlaceholderAndTheStoreHidesItWhileOpen()
+	public void J28_TheMapShowsTheBannerUnlessAdsAreRemovedAndTheStoreHidesItWhileOpen()
 	{
-		GameObject holder = Kit.Node(null, "Banner");
-		UISprite placeholder = Kit.Add<UISprite>(holder);
-		Kit.Add<BannerAdsControlBehaviour>(holder);
+		Application.LoadLevel("SelectWorld");
 		Engine.Frames(2);
-		Assert.True(placeholder.enabled);
+		Assert.True(Engine.Find("SelectWorld/Camera/Anchor/Banner").GetComponent<UIWidget>().enabled);
 		Assert.True(BHAds.Singleton.BannerData.Actived);
-		OpenStore(0);
+		OpenStoreFromSale();
 		Assert.False(BHAds.Singleton.BannerData.Actived);
 		Click("Store/Camera/Anchor/Back");
 		Assert.True(BHAds.Singleton.BannerData.Actived);
+		Save.SetElement<bool>("settings.ads", false, true);
+		Application.LoadLevel("SelectWorld");
+		Engine.Frames(2);
+		Assert.Null(Engine.Find("SelectWorld/Camera/Anchor/Banner"));
+		Assert.False(BHAds.Singleton.BannerData.Actived);
 	}
 
 	[Fact]
@@ -206,19 +221,26 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J30_TheRunningSaleSellsAtItsPriceInTheStoreAndItsPopup()
+	public void J30_TheRunningSaleSellsAtItsPriceAndShortOfCoinsOpensTheCoinsTabOverTheMap()
 	{
 		DaldeVelStoreItem promotion = DaldeVelStoreManager.Singleton.PromotionItem;
 		Assert.Equal("CONSUMABLE_POTION_2", promotion.IndexID);
 		Assert.Equal("300", promotion.DisplayNormalPrice);
-		DaldeVelPopupManager.Singleton.CurrentInstance.GetComponent<PopupControlBehaviour>().PromotionalPopup = StoreScene.PromotionalPopup;
-		DaldeVelPopupManager.Singleton.ShowPromotionalPopup(promotion);
-		Engine.Frames(3);
-		Assert.Equal("200", Engine.Find("Shop/Camera/Popups/PromotionalPopup(Clone)/Price/NewPrice/Label").GetComponent<UILabel>().text);
+		Application.LoadLevel("SelectWorld");
+		Engine.Frames(2);
+		Click("SelectWorld/Camera/Anchor/Promotion/Button");
+		Assert.Equal("200", Engine.Find(Sale + "Price/NewPrice/Label").GetComponent<UILabel>().text);
 		Save.SetGold(250);
-		Click("Shop/Camera/Popups/PromotionalPopup(Clone)/BuyButton");
+		Click(Sale + "BuyButton");
 		Assert.Equal(50, Save.GetGold());
 		Assert.Equal(4, C2FLoadSaveManager.GetConsumablePotionAmount());
+		OpenStoreFromSale();
+		Assert.Equal(3, Engine.Find(Store).GetComponent<StoreControlBehaviour>().CurrentIndex);
+		Assert.False(Engine.Find("SelectWorld/Camera").GetComponent<UICamera>().enabled);
+		Click("Store/Camera/Anchor/Back");
+		Assert.Null(Engine.Find("Store"));
+		Assert.True(Engine.Find("SelectWorld/Camera").GetComponent<UICamera>().enabled);
+		Assert.DoesNotContain("Error", log.ToString());
 	}
 
 	[Fact]

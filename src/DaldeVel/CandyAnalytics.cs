@@ -4,7 +4,7 @@ using DaldeVel.Manager.Data;
 namespace DaldeVel
 {
 	/// <summary>
-	/// CandyAnalytics - the game's analytics events: logged through Flurry, purchases counted by DaldeVelAnalyticsManager.
+	/// CandyAnalytics - the game's analytics events: logged through Flurry, purchases also counted by DaldeVelAnalyticsManager.
 	/// </summary>
 	public class CandyAnalytics
 	{
@@ -28,6 +28,12 @@ namespace DaldeVel
 
 		public void BuyEvent(DaldeVelStoreItem item)
 		{
+			Dictionary<string, string> param = new Dictionary<string, string>();
+			param.Add("itemId", item.IndexID);
+			param.Add("price", item.Price.ToString());
+			param.Add("currency", item.Currency);
+			LogEvent("Buy", false, param);
+
 			DaldeVelAnalyticsManager.Singleton.BuyEvent(item);
 		}
 	}

@@ -135,13 +135,19 @@ namespace DaldeVel.Manager
 		public IEnumerator OpenStoreIAP()
 		{
 			DaldeVelLoadSaveManager.Singleton.SetTempElement<string>("LastScene", Application.loadedLevelName);
+			// The scene's UI camera takes no touch while the store is open; the store's back enables it again.
+			UICamera cameraUI = NGUITools.FindInParents<UICamera>(currentInstance);
+			cameraUI.enabled = false;
+			DaldeVelLoadSaveManager.Singleton.SetTempElement<UICamera>("LastSceneCamera", cameraUI);
 			Application.LoadLevelAdditive("Store");
 
-			// The store starts on the section of StoreLoadSection; the in-app one is opened after.
-			yield return null;
-			yield return new WaitForEndOfFrame();
-
-			StoreControlBehaviour store = UnityEngine.Object.FindObjectOfType(typeof(StoreControlBehaviour)) as StoreControlBehaviour;
+			// The store starts on the section of StoreLoadSection; the in-app one is opened once it is there.
+			StoreControlBehaviour store = null;
+			while (store == null)
+			{
+				yield return new WaitForEndOfFrame();
+				store = UnityEngine.Object.FindObjectOfType(typeof(StoreControlBehaviour)) as StoreControlBehaviour;
+			}
 			store.LoadIAPSection();
 		}
 		#endregion
