@@ -9,7 +9,7 @@ namespace CandyMazeHost
     public static class MenuScenes
     {
         static GameObject popup, alertPopup, lifePopup, profileSlot, friend, flag;
-        static SelectLevelButtonControllerBehaviour levelButton;
+        static SelectLevelButtonControllerBehaviour levelButton, timeButton;
         static UIGrid page;
         static Texture2D candySingle, friendBorder;
 
@@ -152,9 +152,11 @@ namespace CandyMazeHost
             GameObject grid = Kit.Node(panel, "Grid");
             Kit.Add<UIGrid>(grid).cellWidth = 768;
             indexer.Grid = grid.transform;
-            SelectLevelGridBehaviour levelGrid = Kit.Add<SelectLevelGridBehaviour>(grid);
+            BH03SelectLevelGridBehaviour levelGrid = Kit.Add<BH03SelectLevelGridBehaviour>(grid);
             levelGrid.DragPanedPagedIndexer = indexer;
+            levelGrid.Indexer = indexer;
             levelGrid.ButtonPrefab = levelButton;
+            levelGrid.TimeButtonPrefab = timeButton;
             levelGrid.PagePrefab = page;
             PopupRoot(Kit.Node(root, "Camera"));
         }
@@ -204,6 +206,27 @@ namespace CandyMazeHost
             return go;
         }
 
+        // A level button (ButtonPrefab, TimeButtonPrefab): locked and unlocked faces, label, stars and the player's place.
+        static SelectLevelButtonControllerBehaviour LevelButton(string name)
+        {
+            GameObject button = Kit.Node(null, name);
+            SelectLevelButtonControllerBehaviour controller = Kit.Add<SelectLevelButtonControllerBehaviour>(button);
+            Kit.Sprite(button, "Locked", "Select Level/Level/Locked");
+            GameObject unlocked = Kit.Button(button, "Unlocked", null, null);
+            Kit.Add<SelectLevelButtonBehaviour>(unlocked);
+            Kit.Add<DragPanelPager>(unlocked);
+            Kit.Label(unlocked, "Label", "");
+            for (int i = 0; i < 3; i++)
+            {
+                GameObject star = Kit.At(Kit.Node(unlocked, "Stars/Star" + (i + 1)), 30 * i - 30, -40);
+                Kit.Sprite(star, "Empty", "Select Level/Star/Empty");
+                Kit.Sprite(star, "Filled", "Select Level/Star/Filled");
+            }
+            Kit.Sprite(unlocked, "Background", "Select Level/Level/Unlocking/5");
+            Kit.Node(button, "Me");
+            return controller;
+        }
+
         static void BuildPrefabs()
         {
             popup = PopupPrefab<UIPopup>("Popup");
@@ -236,22 +259,11 @@ namespace CandyMazeHost
             Kit.At(Kit.Button(profileSlot, "Trash", profileSlot, "OnTrashClick"), 250, 0);
             Kit.Prefab(profileSlot);
 
-            GameObject button = Kit.Node(null, "Level");
-            levelButton = Kit.Add<SelectLevelButtonControllerBehaviour>(button);
-            Kit.Sprite(button, "Locked", "Select Level/Level/Locked");
-            GameObject unlocked = Kit.Button(button, "Unlocked", null, null);
-            Kit.Add<SelectLevelButtonBehaviour>(unlocked);
-            Kit.Add<DragPanelPager>(unlocked);
-            Kit.Label(unlocked, "Label", "");
-            for (int i = 0; i < 3; i++)
-            {
-                GameObject star = Kit.At(Kit.Node(unlocked, "Stars/Star" + (i + 1)), 30 * i - 30, -40);
-                Kit.Sprite(star, "Empty", "Select Level/Star/Empty");
-                Kit.Sprite(star, "Filled", "Select Level/Star/Filled");
-            }
-            Kit.Sprite(unlocked, "Background", "Select Level/Level/Unlocking/5");
-            Kit.Node(button, "Me");
-            Kit.Prefab(button);
+            levelButton = LevelButton("Level");
+            Kit.Prefab(levelButton.gameObject);
+            timeButton = LevelButton("TimeLevel");
+            Kit.Sprite(timeButton.gameObject, "Unlocked/Time", "Select Level/Level/Time");
+            Kit.Prefab(timeButton.gameObject);
 
             page = Kit.Add<UIGrid>(Kit.Node(null, "Page"));
             page.maxPerLine = 5;

@@ -8,9 +8,12 @@ using MOBA.JSONParser;
 public class AchievementManager {
 	
 	private static AchievementManager singleton = null;
+	private static string profile = null;
 	public static AchievementManager Singleton {
 		get {
-			if(singleton == null) {
+			// The achievements belong to the active profile: built again when it changes.
+			if(singleton == null || profile != DaldeVelLoadSaveManager.Singleton.ProfileGetCurrentActiveUser()) {
+				profile = DaldeVelLoadSaveManager.Singleton.ProfileGetCurrentActiveUser();
 				singleton = new AchievementManager();
 			}
 			return singleton;

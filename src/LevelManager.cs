@@ -275,6 +275,12 @@ public class LevelManager : MonoBehaviour
             param.Clear();
             param.Add("targetLevel", selectedLevel);
             AchievementManager.Singleton.IncreaseProgress(Achievement.Type.COMPLETELEVEL, 1, param);
+            if (DaldeVel.Manager.DaldeVelLoadSaveManager.Singleton.GetNextWorld() != selectedWorld)
+            {
+                param.Clear();
+                param.Add("targetWorld", selectedWorld);
+                AchievementManager.Singleton.IncreaseProgress(Achievement.Type.COMPLETEWORLD, 1, param);
+            }
 
             DaldeVel.Manager.DaldeVelLoadSaveManager.Singleton.SetTempElement<float>("currentStars", CandyAmount);
             if (CandyAmount > DaldeVel.Manager.DaldeVelLoadSaveManager.Singleton.GetStarsLevel(selectedWorld, selectedLevel))

@@ -105,7 +105,7 @@ public class SagaFriendsLevel : MonoBehaviour
     public int[] GetLevelIndex(int l)
     {
         UIGrid grid = this.transform.Find("Grid").GetComponent<UIGrid>();
-        int elementsInPage = grid.GetComponent<SelectLevelGridBehaviour>().ElementsPage;
+        int elementsInPage = grid.GetComponent<BH03SelectLevelGridBehaviour>().ElementsPage;
         int page = l / elementsInPage;
         int positionInPage = l % elementsInPage;
 

@@ -170,6 +170,31 @@ public class GameTests
 		Assert.Contains("profile[Ada].achievement.bomb.completed = True", output);
 	}
 
+	[Fact]
+	public void J22_FinishingTheLastLevelOfAWorldShowsItsAchievementOnce()
+	{
+		string finish = "click " + Hud + "Tutorial 7/Button\"\nframes 10\nclick " + Hud + "Potion\"\nframes 10\n" + Keys("RRRRRRLLLLLLDDRRRRRR") +
+			"frames 5\nshow \"AchievementBar\"\nframes 200\n";
+		string output = Run(0, 4, finish + "click \"SelectWorld/Camera/Anchor/Worlds/Grid/World 1/Unlocked/PlayButton\"\n" +
+			"click \"SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/05/Unlocked\"\n" + finish + "save\n");
+		Assert.Single(output.Split("Label @0,0 \"First world completed!\"").Skip(1));
+		Assert.Contains("no object at AchievementBar", output);
+		Assert.Contains("profile[Ada].achievement.firstworld.completed = True", output);
+	}
+
+	[Fact]
+	public void J3_J22_EachProfileHasItsOwnAchievements()
+	{
+		string finish = Keys("RRRRDDDDLLLL") + "frames 5\nshow \"AchievementBar\"\nframes 200\n";
+		string output = Run(0, 0, finish + "click \"SelectLevel/Camera/Anchor/BackButton\"\nclick \"SelectWorld/Camera/Anchor/BackButton\"\n" +
+			"click \"Menu/Camera/Anchor/Panel/ProfileButton\"\ntype \"Menu/Camera/Anchor/ProfilePopups/Profile Manager/Profiles/2/Input\" Bob\n" +
+			"click \"SelectWorld/Camera/Anchor/Worlds/Grid/World 1/Unlocked/PlayButton\"\nclick \"SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/01/Unlocked\"\n" +
+			"mouse 480 320 down\nmouse 480 320 up\n" + finish + "save\n");
+		Assert.Equal(2, output.Split("AchievementBar @").Length - 1);
+		Assert.Contains("profile[Ada].achievement.firstlevel.currentProgress = 1", output);
+		Assert.Contains("profile[Bob].achievement.firstlevel.currentProgress = 1", output);
+	}
+
 	// In-process: the Game scene of a level, from a fresh engine.
 	static LevelManager Level(int world, int level)
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 // Jobs J1-J9 driven through the host from MainMenu, and the rules they rest on.
@@ -102,6 +103,19 @@ public class MenuTests
 		Assert.Contains("\"0/", output);
 		Assert.Contains("not clicked: SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/02/Unlocked is not active", output);
 		Assert.Contains("ok, scene SelectWorld", output);
+	}
+
+	[Fact]
+	public void J7_TimeLimitLevelHasTheTimeButtonAndOpensThroughTheLivesGate()
+	{
+		string save = Path.GetTempFileName();
+		File.WriteAllText(save, "{\"strings\": {\"profiles.names\": \"Ada\", \"profiles.current\": \"Ada\", \"profile[Ada].player.lastLevelPlayed\": \"7\", " +
+			"\"profile[Ada].worlds.world_1.level_0.unlocked\": \"True\", \"profile[Ada].worlds.world_1.level_1.unlocked\": \"True\"}}");
+		string output = HostRun.Run("click " + Menu + "PlayButton\"\nclick " + World + "Worlds/Grid/World 2/Unlocked/PlayButton\"\nshow " + Grid + "01\"\n" +
+			"show " + Grid + "02\"\nclick " + Grid + "02/Unlocked\"\n", save);
+		Assert.Single(output.Split("Time @").Skip(1));
+		Assert.Contains("Friend(Clone) @140,0", output);
+		Assert.Contains("ok, scene Game", output);
 	}
 
 	[Fact]
