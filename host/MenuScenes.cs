@@ -69,7 +69,8 @@ namespace CandyMazeHost
             Kit.At(Kit.Add<RateButtonBehaviour>(Kit.Button(panel, "RateButton", null, null)).gameObject, -400, -250);
             Kit.At(Kit.Add<LikeButtonBehaviour>(Kit.Button(panel, "LikeButton", null, null)).gameObject, -250, -250);
             Kit.At(Kit.Add<BHPopupCreditsButtonBehavior>(Kit.Button(panel, "CreditsButton", null, null)).gameObject, 250, -250);
-            Kit.At(Kit.Add<QuitButton>(Kit.Button(panel, "QuitButton", null, null)).gameObject, 400, -250);
+            QuitButton quit = Kit.Add<QuitButton>(Kit.At(Kit.Button(panel, "QuitButton", null, null), 400, -250));
+            quit.bdbb = Kit.Add<BackDeviceButtonBehaviour>(quit.gameObject);
 
             GameObject create = Kit.Node(anchor, "ProfilePopups/Create Profile");
             Kit.Add<CreateProfilePopupController>(create).Target = menu;

@@ -29,7 +29,7 @@ public class GameTests
 	}
 
 	// Arrow-key steps (U, D, L, R), each left to finish.
-	static string Keys(string moves)
+	internal static string Keys(string moves)
 	{
 		return string.Concat(moves.Select(m => "key " + (m == 'U' ? "Up" : m == 'D' ? "Down" : m == 'L' ? "Left" : "Right") + "Arrow 1\nframes 10\n"));
 	}

@@ -68,12 +68,12 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_RateLikeCreditsAndQuit()
+	public void J5_RateLikeCreditsAndTheBackKeyQuits()
 	{
 		string visits = "";
 		for (int i = 0; i < 6; i++) visits += "click " + Menu + "CreditsButton\"\nclick \"Credits/Camera/Anchor/BackButton\"\n";
 		string output = HostRun.Run(NewAda + "click " + World + "BackButton\"\nclick " + Menu + "RateButton\"\nshow " + Menu + "RateButton\"\n" + visits +
-			"click " + Menu + "LikeButton\"\nsave\nclick " + Menu + "QuitButton\"\nshow\n");
+			"click " + Menu + "LikeButton\"\nsave\nkey Escape 1\nshow\n");
 		Assert.Contains("OpenURL: ", output);
 		Assert.Contains("no object at Menu/Camera/Anchor/Panel/RateButton", output);
 		Assert.Contains("ok, scene Credits", output);

@@ -70,7 +70,7 @@ public class SocialTests
 	public void J34_FinishingALevelPostsProgressAndFindsTheFriendBeaten()
 	{
 		string output = HostRun.Run(Login + ToMap + "click \"SelectWorld/Camera/Anchor/Worlds/Grid/World 1/Unlocked/PlayButton\"\n" +
-			"click \"SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/01/Unlocked\"\nmouse 480 320 down\nsend Level EnterExit\n", null, Graph());
+			"click \"SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/01/Unlocked\"\nmouse 480 320 down\nmouse 480 320 up\n" + GameTests.Keys("RRRRDDDDLLLL"), null, Graph());
 		Assert.Contains("Facebook: posted me/scores score=2", output);
 		Assert.Contains("Facebook: posted me/candy_maze:complete level=http://www.games.example/dev/games/candy/facebook/completelevel/1.html", output);
 		Assert.Contains("{\"user\":{\"id\":\"1\",\"name\":\"Ada\"},\"score\":2}", output);
