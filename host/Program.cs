@@ -64,8 +64,9 @@ namespace CandyMazeHost
                 case "click":
                 case "drag":
                 case "type":
+                    UICamera touches = NGUITools.FindInParents<UICamera>(go);
                     string why = !go.activeInHierarchy ? "is not active" : go.collider == null ? "has no collider" : !go.collider.enabled ? "has its collider disabled"
-                        : NGUITools.FindInParents<UICamera>(go) != null && !NGUITools.FindInParents<UICamera>(go).enabled ? "is under a disabled UICamera" : null;
+                        : touches != null && !touches.enabled ? "is under a disabled UICamera" : null;
                     if (why != null)
                     {
                         Console.WriteLine("not " + (words[0] == "click" ? "clicked" : words[0] == "drag" ? "dragged" : "typed") + ": " + words[1] + " " + why);
