@@ -54,17 +54,6 @@ public class SpringPanel : MonoBehaviour
 	public Vector3 target = Vector3.zero;
 	public float strength = 10f;
 
-	// Springs the panel on go towards pos.
-	public static SpringPanel Begin(GameObject go, Vector3 pos, float strength)
-	{
-		SpringPanel sp = go.GetComponent<SpringPanel>();
-		if (sp == null) sp = go.AddComponent<SpringPanel>();
-		sp.target = pos;
-		sp.strength = strength;
-		sp.enabled = true;
-		return sp;
-	}
-
 	void Update()
 	{
 		Vector3 before = transform.localPosition;

@@ -15,10 +15,7 @@ namespace UnityEngine
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	public sealed class Coroutine : YieldInstruction
 	{

@@ -52,7 +52,6 @@ namespace UnityEngine
 
 	public class AnimationState
 	{
-		public string name;
 		public float length;
 		public float speed = 1f;
 		public float time;
@@ -62,18 +61,11 @@ namespace UnityEngine
 	{
 		[SerializeField] AnimationClip m_Clip;
 		readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
-		float m_PlayEnd = -1f;
-
-		public int playCount;
 
 		public AnimationClip clip { get { return m_Clip; } set { m_Clip = value; } }
 
-		public bool isPlaying { get { return playCount > 0 && Time.time < m_PlayEnd; } }
-
 		public bool Play()
 		{
-			playCount++;
-			m_PlayEnd = Time.time + (m_Clip == null ? 0f : m_Clip.length);
 			return m_Clip != null;
 		}
 
@@ -82,7 +74,7 @@ namespace UnityEngine
 			get
 			{
 				if (!m_States.TryGetValue(name, out AnimationState s))
-					m_States[name] = s = new AnimationState { name = name, length = m_Clip != null && m_Clip.name == name ? m_Clip.length : 0f };
+					m_States[name] = s = new AnimationState { length = m_Clip != null && m_Clip.name == name ? m_Clip.length : 0f };
 				return s;
 			}
 		}

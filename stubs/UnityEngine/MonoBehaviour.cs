@@ -22,8 +22,6 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null, false); }
 
-		public Coroutine StartCoroutine(string methodName, object value) { return StartCoroutine(methodName, value, true); }
-
 		Coroutine StartCoroutine(string methodName, object value, bool hasArg)
 		{
 			MethodInfo m = Engine.FindMethod(GetType(), methodName, hasArg, value);

@@ -107,7 +107,6 @@ namespace UnityEngine
 		{
 			var go = new GameObject(src.name);
 			go.tag = src.tag;
-			go.layer = src.layer;
 			go.activeSelfFlag = src.activeSelfFlag;
 			map[src] = go;
 			map[src.transform] = go.transform;

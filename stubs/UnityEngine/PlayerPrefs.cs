@@ -52,7 +52,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return s_Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Data.Remove(key); }
-		public static void DeleteAll() { s_Data.Clear(); }
 
 		public static void SetString(string key, string value) { s_Data[key] = value; }
 

@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		string m_Text = "";
 
-		public TextAsset() { }
 		internal TextAsset(string name, string text) { this.name = name; m_Text = text; }
 
 		public string text { get { return m_Text; } }
