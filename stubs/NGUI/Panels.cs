@@ -49,25 +49,7 @@ public class UIDraggablePanel : MonoBehaviour
 	}
 }
 
-public class SpringPanel : MonoBehaviour
-{
-	public Vector3 target = Vector3.zero;
-	public float strength = 10f;
-
-	void Update()
-	{
-		Vector3 before = transform.localPosition;
-		Vector3 after = before + (target - before) * Mathf.Min(1f, strength * Time.deltaTime);
-		if ((target - after).magnitude < 0.01f) { after = target; enabled = false; }
-		transform.localPosition = after;
-		UIPanel panel = GetComponent<UIPanel>();
-		if (panel == null) return;
-		Vector4 cr = panel.clipRange;
-		cr.x -= after.x - before.x;
-		cr.y -= after.y - before.y;
-		panel.clipRange = cr;
-	}
-}
+public class SpringPanel : MonoBehaviour { }
 
 public class UIAnchor : MonoBehaviour
 {
