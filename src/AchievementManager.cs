@@ -12,8 +12,9 @@ public class AchievementManager {
 	public static AchievementManager Singleton {
 		get {
 			// The achievements belong to the active profile: built again when it changes.
-			if(singleton == null || profile != DaldeVelLoadSaveManager.Singleton.ProfileGetCurrentActiveUser()) {
-				profile = DaldeVelLoadSaveManager.Singleton.ProfileGetCurrentActiveUser();
+			string active = DaldeVelLoadSaveManager.Singleton.ProfileGetCurrentActiveUser();
+			if(singleton == null || profile != active) {
+				profile = active;
 				singleton = new AchievementManager();
 			}
 			return singleton;

@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> s_Data = new Dictionary<string, object>();
+		static Dictionary<string, string> s_Data = new Dictionary<string, string>();
 		static string s_FilePath;
 
 		public static string FilePath
@@ -16,7 +16,7 @@ namespace UnityEngine
 			set
 			{
 				s_FilePath = value;
-				s_Data = new Dictionary<string, object>();
+				s_Data = new Dictionary<string, string>();
 				if (value != null && File.Exists(value)) Read(File.ReadAllText(value));
 			}
 		}
@@ -42,13 +42,11 @@ namespace UnityEngine
 		public static void Save()
 		{
 			if (s_FilePath == null) return;
-			var file = new SortedDictionary<string, SortedDictionary<string, object>>();
-			file["strings"] = new SortedDictionary<string, object>(System.StringComparer.Ordinal);
-			foreach (var p in s_Data) file["strings"][p.Key] = p.Value;
+			var file = new { strings = new SortedDictionary<string, string>(s_Data, System.StringComparer.Ordinal) };
 			File.WriteAllText(s_FilePath, JsonSerializer.Serialize(file, new JsonSerializerOptions { WriteIndented = true, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping }));
 		}
 
-		internal static void Reset() { s_FilePath = null; s_Data = new Dictionary<string, object>(); }
+		internal static void Reset() { s_FilePath = null; s_Data = new Dictionary<string, string>(); }
 
 		public static bool HasKey(string key) { return s_Data.ContainsKey(key); }
 		public static void DeleteKey(string key) { s_Data.Remove(key); }
@@ -56,6 +54,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { s_Data[key] = value; }
 
 		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { return s_Data.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
+		public static string GetString(string key, string defaultValue) { return s_Data.TryGetValue(key, out string v) && v != null ? v : defaultValue; }
 	}
 }
