@@ -46,6 +46,7 @@ public class BombTileObject : TileObject {
 			deltaTime = deltaTime + Time.deltaTime;
 			if(deltaTime >= explosionTime) {
 				Explode();
+				isExploding = false;
 			}
 		}
 		

@@ -138,6 +138,8 @@ public class LevelSnapshot
                             tileMap.tileMap[i, j] = null;
                             tile = null;
                         }
+                        //The cell was empty: nothing to create
+                        if (type == -1) continue;
                         
                         tile = CreateTile((TileObject.TileType) type, manager);
                         tile.transform.parent = tileMap.transform;
@@ -147,6 +149,8 @@ public class LevelSnapshot
                         tile.level = level;
                         tile.SetTilePosition(i, j);
                         tileMap.tileMap[i, j] = tile;
+                        //A bomb that was lit is lit again
+                        if (tile.tileType == TileObject.TileType.ACTIVE_BOMB) ((BombTileObject)tile).Activate();
                     }
                     
                     if (tile != null)
@@ -214,6 +218,9 @@ public class LevelSnapshot
                 break;
             case TileObject.TileType.HOLE:
                 prefab = manager.HolePrefab;
+                break;
+            case TileObject.TileType.ACTIVE_BOMB:
+                prefab = manager.InactiveBombPrefab;
                 break;
         }
 

@@ -25,8 +25,10 @@ public class TileMap : MonoBehaviour {
 			int tileY = tileObj.tileY;
 			
 			//Verify bounds
-			if(!IsIndexInbound(tileX, tileY))
+			if(!IsIndexInbound(tileX, tileY)) {
 				Debug.LogError("TileObject out of parent's bound [" + tileX + "," + tileY + "]  " + tileObj.tileType);
+				continue;
+			}
 			if(tileMap[tileX, tileY] != null)
 				Debug.LogError("TileObject position is already used [" + tileX + "," + tileY + "]");
 			

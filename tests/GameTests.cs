@@ -105,6 +105,17 @@ public class GameTests
 		Assert.Contains("Player(Clone) @-2,-2", output);
 		Assert.Contains("Key(Clone) @-3,-2", output);
 		Assert.Contains("Label @0,0 \"1\"", output);
+		// A bomb, then a step onto the hole while it burns: back to the lit bomb beside the lock, then to before the bomb.
+		string back = "click " + Hud + "TimeMachine\"\nframes 10\n" + Tiles;
+		output = Run(0, 1, "mouse -1 -4\ndrag " + Hud + "Bomb\"\nframes 1\nkey RightArrow 1\nframes 9\nkey UpArrow 1\nframes 40\n" + back + back + "save\n",
+			"player.consumable.bombs=1", "powerup.upgradable.timemachine=2");
+		string last = output.Substring(output.LastIndexOf("> click"));
+		Assert.DoesNotContain("Exception", output);
+		Assert.Contains("InactiveBomb(Clone) @-1,-4", output);
+		Assert.DoesNotContain("InactiveBomb(Clone)", last);
+		Assert.Contains("Lock(Clone) @0,-4", last);
+		Assert.Contains("Player(Clone) @-3,-4", last);
+		Assert.Contains("profile[Ada].player.consumable.bombs = 1", output);
 	}
 
 	[Fact]
@@ -282,6 +293,31 @@ public class GameTests
 			}
 		}
 		return snap;
+	}
+
+	[Fact]
+	public void BombExplodesOnceAndATileOffTheMapIsLeftOut()
+	{
+		LevelManager manager = Level(0, 1);
+		TileMap map = manager.tileMap;
+		BombTileObject bomb = ((GameObject)Object.Instantiate(manager.InactiveBombPrefab)).GetComponent<BombTileObject>();
+		bomb.transform.parent = map.transform;
+		bomb.SetTilePosition(3, 3);
+		map.tileMap[3, 3] = bomb;
+		bomb.Activate();
+		Engine.Frames(20);
+		Assert.True(map.tileMap[4, 3] == null);
+		TileObject key = ((GameObject)Object.Instantiate(manager.KeyPrefab)).GetComponent<TileObject>();
+		key.transform.parent = map.transform;
+		key.SetTilePosition(4, 3);
+		map.tileMap[4, 3] = key;
+		Engine.Frame();
+		Assert.True(key != null);
+
+		TileObject offMap = new GameObject("Candy").AddComponent<TileObject>();
+		offMap.transform.parent = map.transform;
+		map.PrepareTiles();
+		Assert.Equal(key, map.tileMap[4, 3]);
 	}
 
 	[Fact]
