@@ -236,6 +236,7 @@ namespace CandyMazeHost
             GameObject ui = Kit.Node(null, "WinUI");
             GameObject anchor = Kit.Node(ui, "Camera/Anchor");
             Kit.Add<Camera>(Kit.Node(ui, "Camera"));
+            Kit.Add<UICamera>(Kit.Node(ui, "Camera"));
             WinControlBehaviour control = Kit.Add<WinControlBehaviour>(anchor);
 
             GameObject stars = Kit.Node(anchor, "Stars");

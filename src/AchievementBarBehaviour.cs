@@ -23,6 +23,7 @@ public class AchievementBarBehaviour : MonoBehaviour {
 		
 		yield return new WaitForSeconds(0.4f);
 		
+		Destroy(transform.Find("Image").GetComponentInChildren<UITexture>().material);
 		Destroy(gameObject);
 	}
 }

@@ -46,7 +46,7 @@ public class BH03SelectLevelGridBehaviour : MonoBehaviour {
 
         ArrayList levels = DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", string.Format("worlds.{0}.levels", currentWorld));
 		TotalElements = levels.Count;
-		totalPages = TotalElements/ElementsPage + 1;
+		totalPages = (TotalElements + ElementsPage - 1)/ElementsPage;
         int page = indice / ElementsPage;
 
         transform.parent.localPosition -= new Vector3(768, 0, 0) * page;

@@ -369,8 +369,8 @@ public class PlayerBehaviour : MonoBehaviour
 		}
 		Vector3	middlePosition = tileObject.TileMap.TranslateIndexToPosition(new Vector2((fromX + toX) * 0.5f, (fromY + toY) * 0.5f));
 		middlePosition.z = footprintPrefab.transform.position.z;
-		footprintPrefab.transform.position = middlePosition;
 		GameObject	footprint = Instantiate (footprintPrefab) as GameObject;
+		footprint.transform.position = middlePosition;
 		return footprint;
 	}
 }

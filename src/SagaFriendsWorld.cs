@@ -121,6 +121,7 @@ public class SagaFriendsWorld : MonoBehaviour
                 texture.MakePixelPerfect();
                 texture.transform.localScale *= 1.3f;
             }
+            www.Dispose();
         }
     }
 
@@ -171,6 +172,7 @@ public class SagaFriendsWorld : MonoBehaviour
 
             yield return null;
         }
+        myPicture.transform.localScale = pictureScale;
         
         DaldeVelMusicManager.Singleton.PlaySound(EndMove, 1f);
         

@@ -136,6 +136,9 @@ public class UIAlertPopup : MonoBehaviour
 			Vector3 scale = background.localScale;
 			((BoxCollider)button2.collider).size = scale;
 			
+			if (!button2Plus) {
+				totalHeight += scale.y + 10;
+			}
 			elems.Add(button2);
 		}
 		

@@ -270,7 +270,7 @@ namespace GALBENO
 		
 		public static List<string> SplitData(string data)
 		{
-			List<string> values = Split(data, 1000);
+			List<string> values = Split(data, Math.Max(1000, (data.Length + 19) / 20));
 			
 			for( int i = 0; i < 20; i++)
 			{
