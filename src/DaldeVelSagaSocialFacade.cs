@@ -252,7 +252,7 @@ public class DaldeVelSagaSocialFacade {
 					string name = DaldeVelConstantsManager.Singleton.GetElement<string>("levels", "worlds." + world + ".name").Localize();
 					string link = DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.Feed.Link");
 					LanroLia.Singleton.showPostMessageDialog(
-						"https://m.facebook.com/appcenter/YOUR_APP_ID", 
+						link, 
 						"Alien Jump",
 						string.Format("social.share.score.caption".Localize(), level + 1, name), 
 						string.Format("social.share.score.description".Localize(), score, level + 1, name), 
@@ -283,7 +283,7 @@ public class DaldeVelSagaSocialFacade {
 					List<object> data =  (o as Dictionary<string, object>).GetElement<List<object>>("friends.data");
 					if(data.Count > 1) {
 						for(int friendSize = 0;friendSize < 3;friendSize++) {
-							Dictionary<string, object> friend = data[UnityEngine.Random.Range(0, data.Count - 1)] as Dictionary<string, object>;
+							Dictionary<string, object> friend = data[UnityEngine.Random.Range(0, data.Count)] as Dictionary<string, object>;
 							DaldeVelAvatar avatar = new DaldeVelAvatar();
 							avatar.Id = friend.GetElement<string>("id");
 							avatar.Name = friend.GetElement<string>("name");
@@ -335,7 +335,7 @@ public class DaldeVelSagaSocialFacade {
 				if(!first) {
 					sbuilder.Append (",");
 				}
-				int value = UnityEngine.Random.Range (0, friends.Count - 1);
+				int value = UnityEngine.Random.Range (0, friends.Count);
 				sbuilder.Append (friends[value].Id);
 				friends.RemoveAt (value);
 				first = false;
@@ -508,7 +508,7 @@ public class DaldeVelSagaSocialFacade {
 		Json.useSimpleJson = true;
 		Debug.Log ("Feed Achievement 1 " + id);
 		if(HasWritePermissions()) {
-			string url = string.Format("www.games.example/dev/games/alien/facebook/achievement/{0}.html", id);
+			string url = string.Format("http://www.games.example/dev/games/alien/facebook/achievement/{0}.html", id);
 		
 			Dictionary<string, object> parameters = new Dictionary<string, object>() {
 					{ "achievement", url },

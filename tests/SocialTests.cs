@@ -13,11 +13,12 @@ public class SocialTests
 		"click \"Menu/Camera/Anchor/ProfilePopups/Create Profile/ConfirmButton\"\n";
 	const string Invite = "frames 30\nclick \"SelectWorld/Camera/Anchor/InviteFacebookButton\"\nshow \"SelectWorld/Camera/Popups\"\n";
 
-	static string Graph()
+	// The account's graph; `permissions` are those the player granted the app before.
+	static string Graph(string permissions = "\"user_games_activity\", \"friends_games_activity\", \"publish_actions\"")
 	{
 		string file = Path.GetTempFileName();
 		File.WriteAllText(file, "{\"player\": {\"id\": \"1\", \"name\": \"Ada\"}, \"friends\": [{\"id\": \"2\", \"name\": \"Alan\", \"score\": 1}, " +
-			"{\"id\": \"3\", \"name\": \"Grace\", \"score\": 3}], \"permissions\": [\"user_games_activity\", \"friends_games_activity\", \"publish_actions\"]}");
+			"{\"id\": \"3\", \"name\": \"Grace\", \"score\": 3}], \"permissions\": [" + permissions + "]}");
 		return file;
 	}
 
@@ -42,6 +43,15 @@ public class SocialTests
 		Assert.IsType<DaldeVelSagaFacebookState>(DaldeVelSagaManager.Singleton.FSM.CurrentState);
 		Assert.Equal("Ada", DaldeVelSagaManager.Singleton.CurrentUser.Name);
 		Assert.False(DaldeVelPopupManager.Singleton.Loading);
+	}
+
+	[Fact]
+	public void LoginAsksTheReadPermissionsOnly()
+	{
+		Facebook.GraphFile = Graph("");
+		DaldeVelSagaSocialFacade.Login();
+		Assert.True(DaldeVelSagaSocialFacade.HasReadPermissions());
+		Assert.False(DaldeVelSagaSocialFacade.HasWritePermissions());
 	}
 
 	[Fact]

@@ -58,21 +58,21 @@ namespace DaldeVel {
 		public void login (Action loginSucceededEvent, Action<string> loginFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
-			this.loginAux(loginSucceededEvent, loginFailedEvent);
+			this.loginAux(new string[0], loginSucceededEvent, loginFailedEvent);
 		}
 
 
 		public void loginWithRequestedPermissions (string[] permissions, Action loginSucceededEvent, Action<string> loginFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
-			this.loginAux(loginSucceededEvent, loginFailedEvent);
+			this.loginAux(permissions, loginSucceededEvent, loginFailedEvent);
 		}
 
 
 		public void loginWithRequestedPermissions (string[] permissions, string urlSchemeSuffix, Action loginSucceededEvent, Action<string> loginFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
-			this.loginAux(loginSucceededEvent, loginFailedEvent);
+			this.loginAux(permissions, loginSucceededEvent, loginFailedEvent);
 		}
 
 
@@ -110,6 +110,10 @@ namespace DaldeVel {
 			{
 				this.dialogAux(dialogCompleteEvent, dialogFailedEvent);
 				Facebook.instance.showDialog(dialogType, options);
+			}
+			else
+			{
+				dialogFailedEvent("No active session");
 			}
 		}
 
@@ -179,10 +183,10 @@ namespace DaldeVel {
 
 	#region Shared Code
 
-		void loginAux (Action loginSucceededEvent, Action<string> loginFailedEvent)
+		void loginAux (string[] permissions, Action loginSucceededEvent, Action<string> loginFailedEvent)
 		{
 			Prime31.Json.useSimpleJson = true;
-			Facebook.instance.login(loginSucceededEvent, loginFailedEvent);
+			Facebook.instance.login(permissions, loginSucceededEvent, loginFailedEvent);
 		}
 
 

@@ -107,7 +107,8 @@ namespace Prime31
 			return new Dictionary<string, object> { { "id", user["id"] }, { "name", user["name"] } };
 		}
 
-		public void login(Action success, Action<string> fail)
+		// The player accepts the permissions asked, over those already granted to the app.
+		public void login(string[] asked, Action success, Action<string> fail)
 		{
 			if (graph == null)
 			{
@@ -117,6 +118,7 @@ namespace Prime31
 			var player = User("me");
 			accessToken = "token-" + player["id"];
 			permissions = new List<object>((List<object>)graph["permissions"]);
+			permissions.AddRange(asked.Where(p => !permissions.Contains(p)));
 			Debug.Log("Facebook: logged in as " + player["name"] + " (" + player["id"] + ")");
 			success();
 		}
