@@ -195,9 +195,9 @@ public class DaldeVelAnalyticsManager : MonoBehaviour
 		}
 	}
 	
-	void OnApplicationPause(bool focus)
+	void OnApplicationPause(bool pause)
 	{
-		if (focus) 
+		if (!pause) 
 		  {
 			RegisterStartSession();
 		  } 

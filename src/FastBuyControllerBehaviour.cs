@@ -44,7 +44,7 @@ public class FastBuyControllerBehaviour : MonoBehaviour
 		{
 			currentCoinsLabel.text = DaldeVelLoadSaveManager.Singleton.GetGold().ToString();
 		
-			if (item != null && item.HasItem && item.Type == "consumable")
+			if (item == null || item.HasItem && item.Type == "consumable")
 			{
 				SetNextItem();
 			}

@@ -146,6 +146,7 @@ public class PopupControlBehaviour : MonoBehaviour
 		if (PromotionalCounter % PromotionalLoop == PromotionalLoop-1) {
 			ShowPromotionalBlackFriday();
 			PromotionalLoop += (int)((float)PromotionalLoop*0.5f);
+			PromotionalCounter = -1; // counts the new loop from the next visit
 		}
 		PromotionalCounter = (PromotionalCounter+1)%PromotionalLoop;
 	}

@@ -126,6 +126,21 @@ public class ManagerTests
 	}
 
 	[Fact]
+	public void J36_PauseAddsTheSessionToTheLifetimeAndResumeStartsANewSession()
+	{
+		DaldeVelAnalyticsManager analytics = DaldeVelAnalyticsManager.Singleton;
+		double lifetime = analytics.LifeTime;
+		analytics.SessionStartTime = DateTime.Now.AddMinutes(-10);
+		analytics.gameObject.SendMessage("OnApplicationPause", true);
+		Assert.InRange(analytics.LifeTime - lifetime, 9.9, 10.1);
+		lifetime = analytics.LifeTime;
+		analytics.SessionStartTime = DateTime.Now.AddMinutes(-60);
+		analytics.gameObject.SendMessage("OnApplicationPause", false);
+		Assert.Equal(lifetime, analytics.LifeTime);
+		Assert.InRange((DateTime.Now - analytics.SessionStartTime).TotalMinutes, 0, 0.1);
+	}
+
+	[Fact]
 	public void MissingLocalisationKeyComesBackAsItself()
 	{
 		Assert.Equal("no.such.key", "no.such.key".Localize());

@@ -25,7 +25,7 @@ namespace Promotional {
 				
 				Entity.StartCoroutine(Show());
 				
-				DaldeVelLoadSaveManager.Singleton.SetTempElement("promotion.starttime", DateTime.Now);
+				DaldeVelLoadSaveManager.Singleton.SetTempElement("promotion.starttime", CurrentPromotional.Sale.StartTime);
 			}
 		}
 	

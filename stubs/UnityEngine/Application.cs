@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Application, Screen, Time and Debug (log lines go to Engine.Log).
+// Stand-in for the Unity engine's Application (the host runs as a Linux player), Screen, Time and Debug (log lines go to Engine.Log).
 namespace UnityEngine
 {
 	public static class Application
@@ -8,12 +8,15 @@ namespace UnityEngine
 		public static bool isPlaying { get { return true; } }
 		public static bool isEditor { get { return false; } }
 		public static string loadedLevelName { get { return s_LoadedLevelName; } }
+		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
 		public static void LoadLevel(string name) { Engine.QueueLoad(name, false); }
 		public static void LoadLevelAdditive(string name) { Engine.QueueLoad(name, true); }
 		public static void OpenURL(string url) { Engine.Log.WriteLine("OpenURL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 	}
+
+	public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
 	public struct Resolution
 	{

@@ -201,7 +201,7 @@ namespace DaldeVel.Manager.Data
 		
 		public bool IsAvailableInThisPlatform { get{
 				// Is empty - available everywhere.
-				if(Platform != null) {return false;}
+				if(Platform != null && Platform != Application.platform.ToString()) {return false;}
 			return true;}}
 		
 		

@@ -67,6 +67,7 @@ namespace DaldeVel.Manager.FSM
                 yield return checkConnection;
 
                 isOnline = string.IsNullOrEmpty(checkConnection.error);
+                checkConnection.Dispose();
                 checkConnection = null;
             }
         }
