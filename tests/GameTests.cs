@@ -107,7 +107,7 @@ public class GameTests
 		Assert.Contains("Label @0,0 \"1\"", output);
 		// A bomb, then a step onto the hole while it burns: back to the lit bomb beside the lock, then to before the bomb.
 		string back = "click " + Hud + "TimeMachine\"\nframes 10\n" + Tiles;
-		output = Run(0, 1, "mouse -1 -4\ndrag " + Hud + "Bomb\"\nframes 1\nkey RightArrow 1\nframes 9\nkey UpArrow 1\nframes 40\n" + back + back + "save\n",
+		output = Run(0, 1, "mouse -1 -4\ndrag " + Hud + "Bomb\"\nframes 1\n" + Keys("RU") + "frames 30\n" + back + back + "save\n",
 			"player.consumable.bombs=1", "powerup.upgradable.timemachine=2");
 		string last = output.Substring(output.LastIndexOf("> click"));
 		Assert.DoesNotContain("Exception", output);
