@@ -6,7 +6,7 @@ public class BH03MenuBehaviour : MonoBehaviour
 {
 	void Awake()
 	{
-		if(LanroLia.Singleton.isSessionValid())
+		if(BHFacebook.Singleton.isSessionValid())
 		{
 			OnFacebookLogin();
 		}

@@ -155,7 +155,7 @@ public class BHAAPI
 	
 	public void InitializeSocial()
 	{
-		DaldeVel.LanroLia.Singleton.Initialize(DaldeVel.Manager.DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.APP_ID"));
+		DaldeVel.BHFacebook.Singleton.Initialize(DaldeVel.Manager.DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.APP_ID"));
 	}
 
 	public void InitializeVungle()

@@ -15,12 +15,12 @@ public class DaldeVelSagaSocialFacade {
 	
 	public static bool SessionValid() {
 		Json.useSimpleJson = true;
-		return LanroLia.Singleton.isSessionValid ();
+		return BHFacebook.Singleton.isSessionValid ();
 	}
 	
 	public static void Login(Action success = null, Action<string> fail = null) {
 		Json.useSimpleJson = true;
-		LanroLia.Singleton.loginWithRequestedPermissions(READ_PERMISSIONS, () => {
+		BHFacebook.Singleton.loginWithRequestedPermissions(READ_PERMISSIONS, () => {
 			if(success != null) {
 				success ();
 			}
@@ -33,7 +33,7 @@ public class DaldeVelSagaSocialFacade {
 
 	public static void AuthorizeApp(Action success = null, Action<string> fail = null) {
 		Json.useSimpleJson = true;
-		LanroLia.Singleton.ReauthorizePublishApp (WRITE_PERMISSIONS, () => {
+		BHFacebook.Singleton.ReauthorizePublishApp (WRITE_PERMISSIONS, () => {
 			DaldeVelSagaManager.Singleton.Callbacks.Add(() => {
 				if(success != null) {
 					success ();
@@ -50,13 +50,13 @@ public class DaldeVelSagaSocialFacade {
 
 	public static bool CheckSessionValid() {
 		Json.useSimpleJson = true;
-		return LanroLia.Singleton.isSessionValid ();
+		return BHFacebook.Singleton.isSessionValid ();
 	}
 	
 	public static void GetWorldFriends(Action<List<List<DaldeVelAvatar>>> success, Action<string> fail) {
 		if(HasReadPermissions()) {
 			Json.useSimpleJson = true;
-			Facebook.instance.graphRequest(LanroLia.Singleton.appId + "/scores?fields=score,user", (e, o) => {
+			Facebook.instance.graphRequest(BHFacebook.Singleton.appId + "/scores?fields=score,user", (e, o) => {
 			if(e == null) {
 				List<List<DaldeVelAvatar>> avatars = new List<List<DaldeVelAvatar>>();
 				for(int i = 0;i < DaldeVelConstantsManager.Singleton.GetElement<ArrayList>("levels", "worlds").Count;i++) {
@@ -92,7 +92,7 @@ public class DaldeVelSagaSocialFacade {
 		Debug.Log ("GetLevelFriends 1");
 		if(HasReadPermissions()) {
 			Debug.Log ("GetLevelFriends 2");
-			Facebook.instance.graphRequest(LanroLia.Singleton.appId + "/scores?fields=score,user", (e, o) => {
+			Facebook.instance.graphRequest(BHFacebook.Singleton.appId + "/scores?fields=score,user", (e, o) => {
 				Debug.Log ("GetLevelFriends 3");
                 if(e == null) {
 					Debug.Log ("GetLevelFriends 4");
@@ -158,7 +158,7 @@ public class DaldeVelSagaSocialFacade {
 	public static void GetPlayerAvatar(Action<DaldeVelAvatar> success, Action<string> fail) {
 		Debug.Log ("GetPlayerAvatar Call");
 		Json.useSimpleJson = true;
-		if(LanroLia.Singleton.isSessionValid ()) {
+		if(BHFacebook.Singleton.isSessionValid ()) {
 			Facebook.instance.graphRequest("me?fields=name,id", (e, o) => {
 				DaldeVelSagaManager.Singleton.Callbacks.Add(() => {
 				if(e == null) {
@@ -251,7 +251,7 @@ public class DaldeVelSagaSocialFacade {
 				DaldeVelSagaManager.Singleton.Callbacks.Add(() => {
 					string name = DaldeVelConstantsManager.Singleton.GetElement<string>("levels", "worlds." + world + ".name").Localize();
 					string link = DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.Feed.Link");
-					LanroLia.Singleton.showPostMessageDialog(
+					BHFacebook.Singleton.showPostMessageDialog(
 						link, 
 						"Alien Jump",
 						string.Format("social.share.score.caption".Localize(), level + 1, name), 
@@ -309,7 +309,7 @@ public class DaldeVelSagaSocialFacade {
 			{ "title", "facebook.invite.title".Localize() }
 		};
 
-		LanroLia.Singleton.showDialog("apprequests", parameters, (message) => {
+		BHFacebook.Singleton.showDialog("apprequests", parameters, (message) => {
 			Debug.Log ("Invite Success " + message);
 			if(success != null) {
 				success();
@@ -343,12 +343,12 @@ public class DaldeVelSagaSocialFacade {
 			}
 
 			Dictionary<string, string> parameters = new Dictionary<string, string>() {
-				{ "app_id", LanroLia.Singleton.appId },
+				{ "app_id", BHFacebook.Singleton.appId },
 				{ "message",  "facebook.invite.message".Localize() },
 				{ "title", "facebook.invite.title".Localize() },
 				{ "to", sbuilder.ToString() }
 			};
-			LanroLia.Singleton.showDialog("apprequests", parameters, (message) => {
+			BHFacebook.Singleton.showDialog("apprequests", parameters, (message) => {
 
 				int count = 0;
 				for(int i = 0;i < message.Length;i++) {
@@ -442,7 +442,7 @@ public class DaldeVelSagaSocialFacade {
 		if(HasWritePermissions()) {
 			Debug.Log ("Request Beat Friends 2");
 			Json.useSimpleJson = true;
-			Facebook.instance.graphRequest(LanroLia.Singleton.appId + "/scores?fields=score,user", (e, o) => {
+			Facebook.instance.graphRequest(BHFacebook.Singleton.appId + "/scores?fields=score,user", (e, o) => {
 				DaldeVelSagaManager.Singleton.Callbacks.Add(() => {
 				Debug.Log ("Request Beat Friends 3");
                 if(e == null) {
@@ -555,7 +555,7 @@ public class DaldeVelSagaSocialFacade {
 		Json.useSimpleJson = true;
 		if(DaldeVelSagaManager.Singleton.IsLogged) {
 			if(!HasWritePermissions()) {
-				LanroLia.Singleton.ReauthorizePublishApp(WRITE_PERMISSIONS, () => {
+				BHFacebook.Singleton.ReauthorizePublishApp(WRITE_PERMISSIONS, () => {
 					DaldeVelSagaManager.Singleton.Callbacks.Add(() => {
 						if(success != null) {
 							success ();
@@ -586,7 +586,7 @@ public class DaldeVelSagaSocialFacade {
 
     public static bool CheckPermission(string[] permissions) {
 		Json.useSimpleJson = true;
-        return LanroLia.Singleton.HasPermissions(permissions);
+        return BHFacebook.Singleton.HasPermissions(permissions);
     }
 
     private static bool IsPlayerID(string id) {

@@ -27,10 +27,10 @@ namespace DaldeVel.Util
 		/// </summary>
 		public void PostOnFacebook(string message)
 		{
-			LanroLia.Singleton.showPostMessageDialog(
+			BHFacebook.Singleton.showPostMessageDialog(
 				DaldeVelConstantsManager.Singleton.GetElement<string>("plugins", "Facebook.Feed.Link"),
 				"Candy Maze",
-				LanroLia.Singleton.appId,
+				BHFacebook.Singleton.appId,
 				message,
 				"http://files.example/game/Icon.png",
 				(string result) => {

@@ -27,7 +27,7 @@ namespace DaldeVel.Manager.FSM
         {
             get
             {
-                return LanroLia.Singleton.isSessionValid();
+                return BHFacebook.Singleton.isSessionValid();
             }
         }
 

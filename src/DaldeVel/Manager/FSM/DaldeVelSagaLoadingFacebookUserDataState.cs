@@ -24,7 +24,7 @@ namespace DaldeVel.Manager.FSM
         {
             get
             {
-                return LanroLia.Singleton.isSessionValid();
+                return BHFacebook.Singleton.isSessionValid();
             }
         }
 

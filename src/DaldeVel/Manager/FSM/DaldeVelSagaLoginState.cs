@@ -23,7 +23,7 @@ namespace DaldeVel.Manager.FSM
 
             Debug.Log("DaldeVelSagaLoginState 1");
 
-            if (LanroLia.Singleton.isSessionValid())
+            if (BHFacebook.Singleton.isSessionValid())
             {
                 Debug.Log("DaldeVelSagaLoginState 2");
                 StateMachine.ChangeState(new DaldeVelSagaLoadingFacebookUserDataState(success, fail));

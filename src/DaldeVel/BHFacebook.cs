@@ -5,24 +5,24 @@ using System.Text;
 using Prime31;
 
 namespace DaldeVel {
-	public class LanroLia
+	public class BHFacebook
 	{	
-		static LanroLia singleton;
+		static BHFacebook singleton;
 		public string appId = string.Empty;
 
-		public LanroLia ()
+		public BHFacebook ()
 		{
 			
 		}
 
 
-		public static LanroLia Singleton
+		public static BHFacebook Singleton
 		{
 			get
 			{
 				if (singleton == null)
 				{
-					singleton = new LanroLia();
+					singleton = new BHFacebook();
 				}
 				return singleton;
 			}
