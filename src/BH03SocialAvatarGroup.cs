@@ -27,8 +27,8 @@ public class BH03SocialAvatarGroup : MonoBehaviour
 	{
 		for(int i = 0; i < mSocialAvatars.Count; ++i)
 		{
-			BH03SocialAvatar transcriber = mSocialAvatars[i];
-			transcriber.transform.localPosition = new Vector3(0, -i * transcriber.GetComponent<BoxCollider>().size.y, 0);
+			BH03SocialAvatar avatar = mSocialAvatars[i];
+			avatar.transform.localPosition = new Vector3(0, -i * avatar.GetComponent<BoxCollider>().size.y, 0);
         }
     }
 }

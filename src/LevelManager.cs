@@ -129,9 +129,9 @@ public class LevelManager : MonoBehaviour
             //Get snapshot and send it to static fuction
             if (GameOver.IsOver(LevelSnapshot.TakeSnapshot(tileMap, this)) ^ gameovershowed)
             {
-                Transform gameu = GameObject.FindGameObjectWithTag("GameUI").transform.Find("Camera/Anchor/Panel/LooseAlert");
-                gameu.gameObject.SetActive(true);
-                gameu.animation.Play();
+                Transform looseAlert = GameObject.FindGameObjectWithTag("GameUI").transform.Find("Camera/Anchor/Panel/LooseAlert");
+                looseAlert.gameObject.SetActive(true);
+                looseAlert.animation.Play();
                 StartCoroutine(showGameOverFunction());
                 gameovershowed = true;
             }

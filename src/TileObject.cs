@@ -85,11 +85,11 @@ public class TileObject : MonoBehaviour {
 	protected virtual void Start() {
 		playerTile = gameObject.transform.parent.GetComponentInChildren<PlayerTileObject>();
 		//Bind tint sprites
-		foreach(UISprite binder in GetComponentsInChildren<UISprite>()) {
-			if(binder.tag == "tint")
-				sprite = binder;
-			if(binder.tag == "tint2")
-				sprite2 = binder;
+		foreach(UISprite child in GetComponentsInChildren<UISprite>()) {
+			if(child.tag == "tint")
+				sprite = child;
+			if(child.tag == "tint2")
+				sprite2 = child;
 		}
 		//Try our own
 		if(sprite == null)
@@ -293,12 +293,12 @@ public class TileObject : MonoBehaviour {
 	}
 	
 	public Vector2 GetTilePosition() {
-		Vector2 og = new Vector2(tileX, tileY);
+		Vector2 position = new Vector2(tileX, tileY);
 		if(isMoving) {
-			og = og + TranslateDirection(currentMoveDirection) * ((currentMoveDelta / currentMoveVelocity) - 1.0f);
+			position = position + TranslateDirection(currentMoveDirection) * ((currentMoveDelta / currentMoveVelocity) - 1.0f);
 		}
 		
-		return og;
+		return position;
 	}
 	
 	private Vector2 TranslateDirection(MoveDirection direction) {
