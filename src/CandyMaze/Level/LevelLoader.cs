@@ -88,7 +88,7 @@ namespace CandyMaze.Level
 			this.type = type;
 			this.width = width;
 			this.height = height;
-			this.tileMap = Enumerable.ToList<CandyTileInfo>(tileMap).AsReadOnly();
+			this.tileMap = tileMap.ToList().AsReadOnly();
 			this.tutorial = tutorial;
 			this.timeLimit = timeLimit;
 		}
@@ -150,21 +150,21 @@ namespace CandyMaze.Level
 			string levelPath = this.GetLevelPath(worldId, levelId);
 			TextAsset textAsset = Resources.Load(levelPath, typeof(TextAsset)) as TextAsset;
 			Hashtable table = MiniJsonExtensions.hashtableFromJson(textAsset.text);
-			if (MiniJSONHelper.GetFloat(table, "version") != 1f)
+			if (table.GetFloat("version") != 1f)
 			{
 				Debug.LogError("Tried to load a level file with the wrong version.");
 				return null;
 			}
-			CandyLevelType type = MiniJSONHelper.GetEnumOrDefault<CandyLevelType>(table, "type", CandyLevelType.NORMAL);
-			int width = MiniJSONHelper.GetInt(table, "width");
-			int height = MiniJSONHelper.GetInt(table, "height");
+			CandyLevelType type = table.GetEnumOrDefault<CandyLevelType>("type", CandyLevelType.NORMAL);
+			int width = table.GetInt("width");
+			int height = table.GetInt("height");
 			int level = 3;
 			if (table.Contains("level"))
 			{
-				level = MiniJSONHelper.GetInt(table, "level");
+				level = table.GetInt("level");
 			}
-			int tutorial = MiniJSONHelper.GetIntOrDefault(table, "tutorial", -1);
-			float timeLimit = MiniJSONHelper.GetFloatOrDefault(table, "timeLimit", 0f);
+			int tutorial = table.GetIntOrDefault("tutorial", -1);
+			float timeLimit = table.GetFloatOrDefault("timeLimit", 0f);
 			IEnumerable<CandyTileInfo> tiles = from obj in ((ArrayList)table["tileMap"]).Cast<Hashtable>()
 			select this.LoadTileInfo(obj);
 			return new CandyLevelInfo(type, width, height, tiles, tutorial, timeLimit);
@@ -172,16 +172,16 @@ namespace CandyMaze.Level
 
 		private CandyTileInfo LoadTileInfo(Hashtable tileInfo)
 		{
-			TileObject.TileType type = MiniJSONHelper.GetEnum<TileObject.TileType>(tileInfo, "type");
-			int x = MiniJSONHelper.GetInt(tileInfo, "x");
-			int y = MiniJSONHelper.GetInt(tileInfo, "y");
+			TileObject.TileType type = tileInfo.GetEnum<TileObject.TileType>("type");
+			int x = tileInfo.GetInt("x");
+			int y = tileInfo.GetInt("y");
 			int level = 3;
 			if (tileInfo.Contains("level"))
 			{
 				level = tileInfo.GetElement<int>("level");
 			}
-			float velocity = MiniJSONHelper.GetFloat(tileInfo, "velocity");
-			TileObject.KeyLockColor color = MiniJSONHelper.GetEnumOrDefault<TileObject.KeyLockColor>(tileInfo, "color", TileObject.KeyLockColor.NONE);
+			float velocity = tileInfo.GetFloat("velocity");
+			TileObject.KeyLockColor color = tileInfo.GetEnumOrDefault<TileObject.KeyLockColor>("color", TileObject.KeyLockColor.NONE);
 			return new CandyTileInfo(type, x, y, level, velocity, color);
 		}
 
@@ -205,15 +205,15 @@ namespace CandyMaze.Level
 				{
 					if (i + 1 < grid.GetLength(0) && j + 1 < grid.GetLength(1) && grid[i + 1, j] != null && grid[i, j + 1] != null && grid[i, j] != null && grid[i + 1, j + 1] != null && grid[i, j].type == TileObject.TileType.WALL && grid[i + 1, j].type == TileObject.TileType.WALL && grid[i, j + 1].type == TileObject.TileType.WALL && grid[i + 1, j + 1].type == TileObject.TileType.WALL)
 					{
-						((List<Vector2>)hashtable["square"]).Add(new Vector2((float)i, (float)j));
+						((List<Vector2>)hashtable["square"]).Add(new Vector2(i, j));
 					}
 					if (i + 1 < grid.GetLength(0) && grid[i + 1, j] != null && grid[i, j] != null && grid[i, j].type == TileObject.TileType.WALL && grid[i + 1, j].type == TileObject.TileType.WALL)
 					{
-						((List<Vector2>)hashtable["horizontal"]).Add(new Vector2((float)i, (float)j));
+						((List<Vector2>)hashtable["horizontal"]).Add(new Vector2(i, j));
 					}
 					if (j + 1 < grid.GetLength(1) && grid[i, j + 1] != null && grid[i, j] != null && grid[i, j].type == TileObject.TileType.WALL && grid[i, j + 1].type == TileObject.TileType.WALL)
 					{
-						((List<Vector2>)hashtable["vertical"]).Add(new Vector2((float)i, (float)j));
+						((List<Vector2>)hashtable["vertical"]).Add(new Vector2(i, j));
 					}
 				}
 			}
@@ -320,17 +320,17 @@ namespace CandyMaze.Level
 			Hashtable squares = this.GetSquares(levelInfo);
 			map.Width = levelInfo.width;
 			map.Height = levelInfo.height;
-			map.transform.localPosition -= new Vector3((float)(map.Width / 2), (float)map.Height);
+			map.transform.localPosition -= new Vector3(map.Width / 2, map.Height);
 			foreach (CandyTileInfo tile in levelInfo.tileMap)
 			{
 				TileObject tileObject = null;
 				if (tile.type == TileObject.TileType.WALL)
 				{
-					if (this.isPivotSquare(new Vector2((float)tile.x, (float)tile.y), (List<Vector2>)squares["square"]))
+					if (this.isPivotSquare(new Vector2(tile.x, tile.y), (List<Vector2>)squares["square"]))
 					{
 						tileObject = this.InstantiateTile(man, map, TileObject.TileType.WALL_2x2_S);
 					}
-					else if (this.collideSquares(new Vector2((float)tile.x, (float)tile.y), (List<Vector2>)squares["square"]))
+					else if (this.collideSquares(new Vector2(tile.x, tile.y), (List<Vector2>)squares["square"]))
 					{
 						tileObject = this.InstantiateTile(man, map, TileObject.TileType.WALL_2x2_S_No);
 					}
@@ -465,8 +465,8 @@ namespace CandyMaze.Level
 				TileMap tileMap = UnityEngine.Object.FindSceneObjectsOfType(typeof(TileMap))[0] as TileMap;
 				int tutorial = -1;
 				TileObject[] tiles = tileMap.GetComponentsInChildren<TileObject>();
-				int minX = 2147483647;
-				int minY = 2147483647;
+				int minX = int.MaxValue;
+				int minY = int.MaxValue;
 				int maxX = 0;
 				int maxY = 0;
 				foreach (TileObject tileObject in tiles)
