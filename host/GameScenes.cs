@@ -1,6 +1,6 @@
 // Scene builders for the level scenes: Game (and GenericLevel), Win, Loose, with the tile, player, bomb, ornament
 // and footprint prefabs that LevelManager clones. Blank art: only the objects, components and inspector values the
-// code looks up (shared/scenes.md §2.5-2.7, §3.1, §3.5).
+// code looks up.
 using CandyMaze.Level;
 using UnityEngine;
 

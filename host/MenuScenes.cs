@@ -1,5 +1,5 @@
 // The menu and map scenes (MainMenu, SelectWorld, SelectLevel, Cutscene/CutsceneScene, Credits) and the shared
-// prefabs (popup root and its popups, profile slot, level button and page, avatars), blank art (scenes.md).
+// prefabs (popup root and its popups, profile slot, level button and page, avatars), blank art.
 using System.Collections;
 using DaldeVel.Manager;
 using UnityEngine;

@@ -1,5 +1,5 @@
 // The host: does the engine's part for CandyMaze. Builds the scenes the code loads by name, starts at "MainMenu",
-// runs frames at a fixed step and plays typed commands (architecture.md, "The host").
+// runs frames at a fixed step and plays typed commands.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

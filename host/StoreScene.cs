@@ -1,5 +1,5 @@
 // The Store scene (loaded additively over the scene that opens it) and the store's prefabs: section tab, store item,
-// FastBuy widget, promotional popup/button and banner holder, blank art (scenes.md 2.8, 2.10, 3.4, 3.8).
+// FastBuy widget, promotional popup/button and banner holder, blank art.
 using UnityEngine;
 
 namespace CandyMazeHost

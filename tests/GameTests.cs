@@ -8,7 +8,7 @@ using Allow = TileObject.MoveAllowResult;
 using Ink = TileObject.KeyLockColor;
 using Kind = TileObject.TileType;
 
-// Jobs J10-J22 played through the host from the level grid, and the rules they rest on.
+// The maze played through the host from the level grid, and the rules they rest on.
 public class GameTests
 {
 	const string Hud = "\"GameUI/Camera/Anchor/Panel/";
@@ -35,7 +35,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J10_LevelIsLaidOutFromItsFile()
+	public void LevelIsLaidOutFromItsFile()
 	{
 		string output = Run(0, 1, Tiles);
 		Assert.Contains("ok, scene Game", output);
@@ -46,7 +46,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J11_ArrowKeysWalkAndWallsBlock()
+	public void ArrowKeysWalkAndWallsBlock()
 	{
 		string output = Run(0, 0, Keys("U") + Player + Keys("RR") + Player);
 		Assert.Contains("Player(Clone) @-2,-2", output);
@@ -54,7 +54,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J12_DrawnPathLeavesFootprintsAndIsCutByDrawingBack()
+	public void DrawnPathLeavesFootprintsAndIsCutByDrawingBack()
 	{
 		string output = Run(0, 0, "mouse -2 -2 down\nmouse -2 -3\nmouse -2 -4\nmouse -2 -5\nmouse -1 -5\nmouse 0 -5\n" + Tiles + "mouse -1 -5\n" + Tiles +
 			"mouse -1 -5 up\nframes 60\n" + Player);
@@ -66,7 +66,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J13_CandyKeyLockAndHole()
+	public void CandyKeyLockAndHole()
 	{
 		string output = Run(0, 1, Keys("DD") + "show " + Hud + "Candy/1\"\n" + Keys("UURUUL") + "frames 30\n" + Player + Keys("RRLDDU") + Player + Keys("RR") +
 			"frames 30\n" + Tiles);
@@ -78,7 +78,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J14_BombOnAFullCellDoesNothingThenBlowsTheLock()
+	public void BombOnAFullCellDoesNothingThenBlowsTheLock()
 	{
 		string output = Run(0, 1, "mouse -2 -5\ndrag " + Hud + "Bomb\"\nframes 1\nshow " + Hud + "Bomb/Label\"\nmouse -1 -4\ndrag " + Hud + "Bomb\"\nframes 30\n" +
 			"show " + Hud + "Bomb/Label\"\n" + Tiles + "save\n", "player.consumable.bombs=2");
@@ -89,7 +89,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J15_PotionGivesTheCapeAndWalksThroughLocks()
+	public void PotionGivesTheCapeAndWalksThroughLocks()
 	{
 		string output = Run(0, 1, "click " + Hud + "Potion\"\nframes 10\n" + Keys("URRR") + Player + "save\n", "player.consumable.potions=1");
 		Assert.Contains("SuperCape @", output);
@@ -98,7 +98,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J16_TimeMachineRestoresTheLastSnapshot()
+	public void TimeMachineRestoresTheLastSnapshot()
 	{
 		string output = Run(0, 1, Keys("RUUL") + "frames 10\nclick " + Hud + "TimeMachine\"\nframes 10\n" + Tiles + "show " + Hud + "TimeMachine/Label\"\n",
 			"powerup.upgradable.timemachine=2");
@@ -119,7 +119,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J17_TimeLimitLevelStartsOnItsButton()
+	public void TimeLimitLevelStartsOnItsButton()
 	{
 		string output = Run(1, 1, "click " + Hud + "Tutorial 10/Button\"\nframes 30\nshow " + Hud + "Time/Label\"\nclick " + Hud + "TimeStart/Start\"\n" +
 			"frames 30\nshow " + Hud + "Time/Label\"\n");
@@ -128,7 +128,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J18_PauseStopsTimeAndInputUntilResumed()
+	public void PauseStopsTimeAndInputUntilResumed()
 	{
 		string output = Run(1, 1, "click " + Hud + "Tutorial 10/Button\"\nclick " + Hud + "TimeStart/Start\"\nframes 30\nclick " + Hud + "PauseButton\"\n" +
 			"frames 30\n" + Keys("R") + "show " + Hud + "Time/Label\"\n" + Player + "click " + Hud + "Pause/Resume\"\nkey Escape 1\nkey Escape 1\n" + Keys("R") + Player +
@@ -140,7 +140,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J19_TutorialPanelPausesAndMakesItsItemUnlimited()
+	public void TutorialPanelPausesAndMakesItsItemUnlimited()
 	{
 		string output = Run(0, 3, "show " + Hud + "Tutorial 6\"\nshow " + Hud + "Bomb/Label\"\n" + Keys("R") + Player + "click " + Hud + "Tutorial 6/Button\"\n" +
 			Keys("R") + Player + "show " + Hud + "Tutorial 6\"\n");
@@ -151,7 +151,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J20_StuckPlayerLosesAndRetries()
+	public void StuckPlayerLosesAndRetries()
 	{
 		string output = Run(0, 2, Keys("RRR") + "show " + Hud + "LooseAlert\"\nframes 200\nclick \"LooseUI/Camera/Anchor/Panel/Retry\"\n");
 		Assert.Contains("LooseAlert @", output);
@@ -160,7 +160,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J21_J36_FinishingShowsStarsPaysCoinsUnlocksTheNextLevelAndLogsThePlay()
+	public void FinishingShowsStarsPaysCoinsUnlocksTheNextLevelAndLogsThePlay()
 	{
 		string output = Run(0, 0, Keys("RRRRDDDDLLLL") + "frames 40\nshow \"WinUI/Camera/Anchor/Stars/Content\"\nframes 150\nsave\n");
 		Assert.Contains("ok, scene Win", output);
@@ -174,7 +174,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J22_FirstAchievementShowsTheBar()
+	public void FirstAchievementShowsTheBar()
 	{
 		string output = Run(0, 1, "mouse -1 -4\ndrag " + Hud + "Bomb\"\nframes 1\nshow \"AchievementBar\"\nsave\n", "player.consumable.bombs=1");
 		Assert.Contains("AchievementBar @", output);
@@ -182,7 +182,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J22_FinishingTheLastLevelOfAWorldShowsItsAchievementOnce()
+	public void FinishingTheLastLevelOfAWorldShowsItsAchievementOnce()
 	{
 		string finish = "click " + Hud + "Tutorial 7/Button\"\nframes 10\nclick " + Hud + "Potion\"\nframes 10\n" + Keys("RRRRRRLLLLLLDDRRRRRR") +
 			"frames 5\nshow \"AchievementBar\"\nframes 200\n";
@@ -194,7 +194,7 @@ public class GameTests
 	}
 
 	[Fact]
-	public void J3_J22_EachProfileHasItsOwnAchievements()
+	public void EachProfileHasItsOwnAchievements()
 	{
 		string finish = Keys("RRRRDDDDLLLL") + "frames 5\nshow \"AchievementBar\"\nframes 200\n";
 		string output = Run(0, 0, finish + "click \"SelectLevel/Camera/Anchor/BackButton\"\nclick \"SelectWorld/Camera/Anchor/BackButton\"\n" +

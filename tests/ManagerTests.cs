@@ -126,7 +126,7 @@ public class ManagerTests
 	}
 
 	[Fact]
-	public void J36_PauseAddsTheSessionToTheLifetimeAndResumeStartsANewSession()
+	public void PauseAddsTheSessionToTheLifetimeAndResumeStartsANewSession()
 	{
 		DaldeVelAnalyticsManager analytics = DaldeVelAnalyticsManager.Singleton;
 		double lifetime = analytics.LifeTime;

@@ -3,7 +3,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-// Jobs J1-J9 driven through the host from MainMenu, and the rules they rest on.
+// The menus driven through the host from MainMenu, and the rules they rest on.
 public class MenuTests
 {
 	const string Menu = "\"Menu/Camera/Anchor/Panel/";
@@ -24,7 +24,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J1_StartShowsFirstPanelThenGreetsTheProfile()
+	public void StartShowsFirstPanelThenGreetsTheProfile()
 	{
 		string save = Path.GetTempFileName();
 		string first = HostRun.Run("show " + Menu + "Profile\"\nclick " + Menu + "PlayButton\"\nshow \"Menu/Camera/Anchor/ProfilePopups\"\nshow Analytics\n", save);
@@ -37,7 +37,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J2_CreateProfileSavesItAndOpensTheWorldMap()
+	public void CreateProfileSavesItAndOpensTheWorldMap()
 	{
 		string output = HostRun.Run(NewAda + "save\n");
 		Assert.Contains("ok, scene SelectWorld", output);
@@ -45,7 +45,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J3_ProfileManagerListsCreatesIgnoresEmptyAndDeletes()
+	public void ProfileManagerListsCreatesIgnoresEmptyAndDeletes()
 	{
 		string slots = Manager + "Profiles/";
 		string output = HostRun.Run(NewAda + "click " + World + "BackButton\"\nclick " + Menu + "ProfileButton\"\nshow " + slots + "1\"\n" +
@@ -59,7 +59,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J4_LanguageChangesLocalisedStrings()
+	public void LanguageChangesLocalisedStrings()
 	{
 		string output = HostRun.Run(NewAda + "click " + World + "BackButton\"\nshow " + Menu + "Profile/Second/Label\"\npick " + Menu + "Language\" Spanish\n" +
 			"click " + Menu + "PlayButton\"\nclick " + World + "BackButton\"\nshow " + Menu + "Profile/Second/Label\"\n");
@@ -68,7 +68,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J5_RateLikeCreditsAndTheBackKeyQuits()
+	public void RateLikeCreditsAndTheBackKeyQuits()
 	{
 		string visits = "";
 		for (int i = 0; i < 6; i++) visits += "click " + Menu + "CreditsButton\"\nclick \"Credits/Camera/Anchor/BackButton\"\n";
@@ -84,7 +84,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J6_WorldMapShowsWorldsAndOpensOnlyUnlockedOnes()
+	public void WorldMapShowsWorldsAndOpensOnlyUnlockedOnes()
 	{
 		string output = HostRun.Run(NewAda + "show \"SelectWorld/Camera/Anchor/Worlds/Grid\"\nclick " + World + "Worlds/Grid/World 2/Unlocked/PlayButton\"\n" +
 			"click " + World + "Worlds/Grid/World 1/Unlocked/PlayButton\"\nclick " + Level + "BackButton\"\nclick " + World + "BackButton\"\n");
@@ -95,7 +95,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_LevelGridShowsTitleProgressAndLocks()
+	public void LevelGridShowsTitleProgressAndLocks()
 	{
 		string output = HostRun.Run(NewAda + "click " + World + "Worlds/Grid/World 1/Unlocked/PlayButton\"\nshow " + Level + "Title\"\nshow " + Level + "Progress\"\n" +
 			"click " + Grid + "02/Unlocked\"\nclick " + Level + "BackButton\"\n");
@@ -106,7 +106,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J7_TimeLimitLevelHasTheTimeButtonAndOpensThroughTheLivesGate()
+	public void TimeLimitLevelHasTheTimeButtonAndOpensThroughTheLivesGate()
 	{
 		string save = Path.GetTempFileName();
 		File.WriteAllText(save, "{\"strings\": {\"profiles.names\": \"Ada\", \"profiles.current\": \"Ada\", \"profile[Ada].player.lastLevelPlayed\": \"7\", " +
@@ -119,7 +119,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J8_NoLifeShowsTheLifePopup()
+	public void NoLifeShowsTheLifePopup()
 	{
 		string output = HostRun.Run("click " + Menu + "PlayButton\"\nclick " + World + "Worlds/Grid/World 1/Unlocked/PlayButton\"\nclick " + Grid + "01/Unlocked\"\n" +
 			"show \"SelectLevel/Camera/Popups\"\n", NoLives(TimeSpan.Zero));
@@ -128,7 +128,7 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J9_CutsceneLeavesForGameOnATap()
+	public void CutsceneLeavesForGameOnATap()
 	{
 		string output = HostRun.Run(NewAda + "click " + World + "Worlds/Grid/World 1/Unlocked/PlayButton\"\nclick " + Grid + "01/Unlocked\"\nmouse 480 320 down\n");
 		Assert.Contains("ok, scene Cutscene", output);

@@ -4,7 +4,7 @@ using DaldeVel.Manager.FSM;
 using Prime31;
 using Xunit;
 
-// Jobs J31-J34 (Facebook login, the player's picture, invites, progress) through the Facebook stand-in's graph,
+// Facebook (login, the player's picture, invites, progress) through the Facebook stand-in's graph,
 // and the saga manager's login states.
 public class SocialTests
 {
@@ -23,7 +23,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void J31_LoginButtonLogsInWithTheGraphAndAlertsWithout()
+	public void LoginButtonLogsInWithTheGraphAndAlertsWithout()
 	{
 		string output = HostRun.Run(Login + "frames 3\nshow Loading\n", null, Graph());
 		Assert.Contains("Facebook: logged in as Ada (1)", output);
@@ -66,7 +66,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void J32_J33_MapAsksThePictureAndInviteAnswersTheDialogOrAlerts()
+	public void MapAsksThePictureAndInviteAnswersTheDialogOrAlerts()
 	{
 		string output = HostRun.Run(Login + ToMap + Invite, null, Graph());
 		Assert.Contains("Facebook: picture of Ada", output);
@@ -77,7 +77,7 @@ public class SocialTests
 	}
 
 	[Fact]
-	public void J34_FinishingALevelPostsProgressAndFindsTheFriendBeaten()
+	public void FinishingALevelPostsProgressAndFindsTheFriendBeaten()
 	{
 		string output = HostRun.Run(Login + ToMap + "click \"SelectWorld/Camera/Anchor/Worlds/Grid/World 1/Unlocked/PlayButton\"\n" +
 			"click \"SelectLevel/Camera/Anchor/Levels/Panel/Grid/Page 0/01/Unlocked\"\nmouse 480 320 down\nmouse 480 320 up\n" + GameTests.Keys("RRRRDDDDLLLL"), null, Graph());

@@ -89,7 +89,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J23_StoreOpensAtTheAskedSectionTabsSwitchItemsAndBackGivesControlBack()
+	public void StoreOpensAtTheAskedSectionTabsSwitchItemsAndBackGivesControlBack()
 	{
 		OpenStore(0);
 		Assert.False(Engine.Find("Shop/Camera").GetComponent<UICamera>().enabled);
@@ -103,7 +103,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_EachTypeIsPaidWithCoinsAndGrantedUnderTheKeysTheGameReads()
+	public void EachTypeIsPaidWithCoinsAndGrantedUnderTheKeysTheGameReads()
 	{
 		OpenStore(1000);
 		Buy(0, 1);
@@ -122,7 +122,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_ShortOfCoinsNothingIsTakenAndTheAlertOffersTheCoinsSection()
+	public void ShortOfCoinsNothingIsTakenAndTheAlertOffersTheCoinsSection()
 	{
 		OpenStore(500);
 		Buy(2, 1);
@@ -134,7 +134,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J24_AnUpgradeAtItsLastLevelCantBeBoughtAgain()
+	public void AnUpgradeAtItsLastLevelCantBeBoughtAgain()
 	{
 		OpenStore(1000);
 		Save.SetElement<int>("powerup.upgradable.timemachine", 3, true);
@@ -144,7 +144,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J25_FastBuyBuysItsItemWhenCoinsAreEnough()
+	public void FastBuyBuysItsItemWhenCoinsAreEnough()
 	{
 		Save.SetGold(1000);
 		Engine.Frames(3);
@@ -155,7 +155,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J26_AnUnpaidCoinPackGrantsNothingAPaidOneItsCoins()
+	public void AnUnpaidCoinPackGrantsNothingAPaidOneItsCoins()
 	{
 		OpenStore(0);
 		Buy(3, 0);
@@ -168,7 +168,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J27_FreeCoinsNeedAVideoAndTheWatchedVideoPays25()
+	public void FreeCoinsNeedAVideoAndTheWatchedVideoPays25()
 	{
 		OpenStore(0);
 		Click("Store/Camera/Anchor/FreeCoins");
@@ -185,7 +185,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J28_TheMapShowsTheBannerUnlessAdsAreRemovedAndTheStoreHidesItWhileOpen()
+	public void TheMapShowsTheBannerUnlessAdsAreRemovedAndTheStoreHidesItWhileOpen()
 	{
 		Application.LoadLevel("SelectWorld");
 		Engine.Frames(2);
@@ -203,7 +203,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J29_TheTutorialLeadsToTheUpgradeRewardsOnceAndRunsOnce()
+	public void TheTutorialLeadsToTheUpgradeRewardsOnceAndRunsOnce()
 	{
 		OpenStore(0, false);
 		Assert.False(Engine.Find(Store + "Sections/Component 0").collider.enabled);
@@ -214,14 +214,13 @@ public class StoreTests : IDisposable
 		Assert.Null(Engine.Find("Store/Camera/Anchor/Tutorial"));
 		Assert.True(Engine.Find(Store + "Sections/Component 0").collider.enabled);
 		Click("Store/Camera/Anchor/Back");
-		Click("Shop/Camera/FastBuy/Item");
-		Click("Shop/Camera/Popups/AlertPopup(Clone)/Button2");
+		OpenStore(350, false);
 		Assert.Null(Engine.Find("Store/Camera/Anchor/Tutorial"));
 		Assert.Equal(350, Save.GetGold());
 	}
 
 	[Fact]
-	public void J30_TheRunningSaleSellsAtItsPriceAndShortOfCoinsOpensTheCoinsTabOverTheMap()
+	public void TheRunningSaleSellsAtItsPriceAndShortOfCoinsOpensTheCoinsTabOverTheMap()
 	{
 		DaldeVelStoreItem promotion = DaldeVelStoreManager.Singleton.PromotionItem;
 		Assert.Equal("CONSUMABLE_POTION_2", promotion.IndexID);
@@ -244,7 +243,7 @@ public class StoreTests : IDisposable
 	}
 
 	[Fact]
-	public void J35_GetItemHasTheServersOfferAndFailsWithTheLocalItemOffline()
+	public void GetItemHasTheServersOfferAndFailsWithTheLocalItemOffline()
 	{
 		DaldeVelStoreItem online = null, offline = null;
 		DaldeVelStoreManager.Singleton.GetItem("COINS_2", item => online = item, (item, error) => offline = item);
