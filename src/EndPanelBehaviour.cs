@@ -84,8 +84,8 @@ public class EndPanelBehaviour : IWinPanel
 
 	public void OnRetryButtonClick()
 	{
-		int num = DaldeVelSagaManager.Singleton.UpdateLife();
-		if (num > 0)
+		int life = DaldeVelSagaManager.Singleton.UpdateLife();
+		if (life > 0)
 		{
 			Application.LoadLevel("Game");
 		}

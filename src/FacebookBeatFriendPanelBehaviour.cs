@@ -80,18 +80,18 @@ public class FacebookBeatFriendPanelBehaviour : IWinPanel
 		go.transform.parent = parent;
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localScale = Vector3.one;
-		string text = "End Game/Beat/up";
-		string text2 = "General/Friends/Border/me";
+		string arrowSprite = "End Game/Beat/up";
+		string borderSprite = "General/Friends/Border/me";
 		if (isFriend)
 		{
-			text = "End Game/Beat/down";
-			text2 = "General/Friends/Border/friend";
+			arrowSprite = "End Game/Beat/down";
+			borderSprite = "General/Friends/Border/friend";
 			Vector3 localScale = go.transform.Find("Arrow").localScale;
 			go.transform.Find("Arrow").localScale = localScale;
 			go.transform.Find("Arrow").localPosition = new Vector3(0f, -125f, 1f);
 		}
-		go.transform.Find("Arrow").GetComponent<UISprite>().spriteName = text;
-		go.transform.Find("Avatar/Border").GetComponent<UISprite>().spriteName = text2;
+		go.transform.Find("Arrow").GetComponent<UISprite>().spriteName = arrowSprite;
+		go.transform.Find("Avatar/Border").GetComponent<UISprite>().spriteName = borderSprite;
 		if (!string.IsNullOrEmpty(avatar.ImagePath))
 		{
 			UITexture texture = go.transform.Find("Avatar/Portrait").GetComponent<UITexture>();

@@ -366,18 +366,18 @@ namespace CandyMaze.Level
 				man.IsPlaying = true;
 			}
 			System.Random rnd = new System.Random();
-			foreach (string text in squares.Keys)
+			foreach (string kind in squares.Keys)
 			{
-				List<Vector2> list = (List<Vector2>)squares[text];
+				List<Vector2> list = (List<Vector2>)squares[kind];
 				foreach (Vector2 position in list)
 				{
-					this.instantiateOrnament(man, map, new Vector3(position.x, position.y, 0f), text, rnd);
+					this.instantiateOrnament(man, map, new Vector3(position.x, position.y, 0f), kind, rnd);
 				}
 			}
 			return levelInfo;
 		}
 
-		private void instantiateOrnament(LevelManager man, TileMap map, Vector3 v, string s, System.Random rnd)
+		private void instantiateOrnament(LevelManager man, TileMap map, Vector3 position, string kind, System.Random rnd)
 		{
 			Hashtable hashtable = new Hashtable();
 			if (DaldeVelLoadSaveManager.Singleton.GetCurrentWorld() == 0)
@@ -392,25 +392,25 @@ namespace CandyMaze.Level
 				hashtable.Add("horizontal", man.horizontal2);
 				hashtable.Add("vertical", man.vertical2);
 			}
-			if (hashtable.Contains(s) && ((GameObject[])hashtable[s]).Length > 0)
+			if (hashtable.Contains(kind) && ((GameObject[])hashtable[kind]).Length > 0)
 			{
 				GameObject gameObject = null;
-				GameObject[] array = (GameObject[])hashtable[s];
-				int index = rnd.Next(array.Length);
-				if (s.Equals("square"))
+				GameObject[] ornaments = (GameObject[])hashtable[kind];
+				int index = rnd.Next(ornaments.Length);
+				if (kind.Equals("square"))
 				{
-					gameObject = array[index];
+					gameObject = ornaments[index];
 				}
 				else if (rnd.Next(100) < 50)
 				{
-					gameObject = array[index];
+					gameObject = ornaments[index];
 				}
 				if (gameObject != null)
 				{
 					gameObject.transform.GetChild(0).GetComponent<UISprite>().depth = 50;
 					gameObject = (UnityEngine.Object.Instantiate(gameObject) as GameObject);
 					gameObject.transform.parent = map.transform;
-					gameObject.transform.localPosition = v;
+					gameObject.transform.localPosition = position;
 				}
 			}
 		}
